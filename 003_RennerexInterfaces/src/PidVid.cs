@@ -1,0 +1,9 @@
+namespace Rennerex.Interfaces
+{
+    internal class PidVid
+    {
+        internal RennerexInterfaceType infType;
+        internal string Pid;
+        internal string Vid;
+    }
+}

@@ -1,0 +1,6 @@
+using Rennerex.Devices;
+
+namespace Rennerex.Interfaces
+{
+    internal delegate void SerialCommunicatorFinished();
+}

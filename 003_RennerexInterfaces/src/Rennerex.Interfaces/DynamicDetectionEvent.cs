@@ -1,0 +1,10 @@
+namespace Rennerex.Interfaces
+{
+    enum DynamicDetectionEvent
+    {
+        SerialTypeArrived,
+        DriveTypeArrived,
+        SerialTypeRemoved,
+        DriveTypeRemoved
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennerex.Interfaces.Modular
+{
+    public abstract class AbstractProtocol
+    {
+        protected AbstractProtocol()
+        {
+        }
+    }
+}

@@ -1,0 +1,83 @@
+using System;
+using ProtoBuf;
+namespace com.zenmera.protobuf.greylock
+{
+    [Serializable, ProtoContract(Name=@"DeviceInfo")]
+    public class DeviceInfo : IExtensible
+    {
+        private int _firmware_rev;
+        [ProtoMember(1, IsRequired = true, Name=@"firmware_rev", DataFormat = DataFormat.ZigZag)]
+        public int firmware_rev
+        {
+            get { return _firmware_rev; }
+            set { _firmware_rev = value; }
+        }
+        private int _hardware_rev;
+        [ProtoMember(2, IsRequired = true, Name=@"hardware_rev", DataFormat = DataFormat.ZigZag)]
+        public int hardware_rev
+        {
+            get { return _hardware_rev; }
+            set { _hardware_rev = value; }
+        }
+        private string _hardware_id;
+        [ProtoMember(3, IsRequired = true, Name=@"hardware_id", DataFormat = DataFormat.Default)]
+        public string hardware_id
+        {
+            get { return _hardware_id; }
+            set { _hardware_id = value; }
+        }
+        private string _iccid;
+        [ProtoMember(4, IsRequired = false, Name=@"iccid", DataFormat = DataFormat.Default)]
+        public string iccid
+        {
+            get { return _iccid ?? ""; }
+            set { _iccid = value; }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        [System.ComponentModel.Browsable(false)]
+        public bool iccidSpecified
+        {
+            get { return _iccid != null; }
+            set { if (value == (_iccid==null)) _iccid = value ? this.iccid : null; }
+        }
+        private bool ShouldSerializeiccid() { return iccidSpecified; }
+        private void Reseticcid() { iccidSpecified = false; }
+
+        private string _msisdn;
+        [ProtoMember(5, IsRequired = false, Name=@"msisdn", DataFormat = DataFormat.Default)]
+        public string msisdn
+        {
+            get { return _msisdn ?? ""; }
+            set { _msisdn = value; }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        [System.ComponentModel.Browsable(false)]
+        public bool msisdnSpecified
+        {
+            get { return _msisdn != null; }
+            set { if (value == (_msisdn==null)) _msisdn = value ? this.msisdn : null; }
+        }
+        private bool ShouldSerializemsisdn() { return msisdnSpecified; }
+        private void Resetmsisdn() { msisdnSpecified = false; }
+
+        private string _serial_number;
+        [ProtoMember(6, IsRequired = false, Name=@"serial_number", DataFormat = DataFormat.Default)]
+        public string serial_number
+        {
+            get { return _serial_number ?? ""; }
+            set { _serial_number = value; }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        [System.ComponentModel.Browsable(false)]
+        public bool serial_numberSpecified
+        {
+            get { return _serial_number != null; }
+            set { if (value == (_serial_number==null)) _serial_number = value ? this.serial_number : null; }
+        }
+        private bool ShouldSerializeserial_number() { return serial_numberSpecified; }
+        private void Resetserial_number() { serial_numberSpecified = false; }
+        private IExtension extensionObject;
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+            { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    }
+}

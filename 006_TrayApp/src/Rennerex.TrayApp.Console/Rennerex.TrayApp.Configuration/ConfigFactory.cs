@@ -1,0 +1,43 @@
+using Rennerex.Devices;
+using Rennerex.Interfaces;
+using Rennerex.TrayApp.Model;
+using Rennerex.TrayApp.Model.Configuration;
+using System;
+using RennerexInterfaceType = Rennerex.TrayApp.Model.RennerexInterfaceType;
+
+namespace Rennerex.TrayApp.Configuration
+{
+    public class ConfigFactory
+    {
+        public static AbstractConfig GetDeviceConfig(AbstractTemptale ttDevice, TemptaleInterface ttInterface)
+        {
+            AbstractConfig retConfig = null;
+            RennerexInterfaceType interfaceType = 0;
+
+            if (ttDevice != null)
+            {
+
+                interfaceType = ttInterface.InterfaceType;
+            }
+
+            switch (interfaceType)
+            {
+                case RennerexInterfaceType.USB_X_TT:
+                case RennerexInterfaceType.USB_TT_4_MA_DRIVE:
+                    retConfig = new TT4MAUSB() { TTDevice = ttDevice };
+                    break;
+                case RennerexInterfaceType.USB_TempTaleX:
+                case RennerexInterfaceType.USB_UltraTT_DRIVE:
+                    retConfig = new TTUltraConfig() { TTDevice = ttDevice };
+                    break;
+            }
+
+            if (retConfig == null)
+            {
+                throw new Exception(string.Format("Configuration is not supported for Interface Type : {0}", interfaceType));
+            }
+
+            return retConfig;
+        }
+    }
+}
