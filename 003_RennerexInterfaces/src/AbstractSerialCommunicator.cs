@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using Rennerex.Devices;
-using Rennerex.Devices.DnILogger;
+using static Rennerex.Devices.DnILogger;
 using Rennerex.Interfaces.Properties;
 
 namespace Rennerex.Interfaces
@@ -45,7 +45,7 @@ namespace Rennerex.Interfaces
             return ((Command) b) + " [0x" + b.ToString("X") + " (" + b + ")]";
         }
 
-        protected List<Rennerex.Devices.Tuple<Command, byte[]>> CommandsToExecute { get; set; }
+        protected List<System.Tuple<Command, byte[]>> CommandsToExecute { get; set; }
 
         protected virtual void Dispose(bool disposing)
         {
@@ -107,20 +107,20 @@ namespace Rennerex.Interfaces
             var lftd = commandList;
             
 			//the list that needs to be transformed back 
-            CommandsToExecute = new List<Rennerex.Devices.Tuple<Command, byte[]>>();
+            CommandsToExecute = new List<System.Tuple<Command, byte[]>>();
 
             // This loop transforms the list of tuples of enums to a list of tuples of bytes.
             for (int i = 0; i < lftd.Count; i++)
             {
-                if (lftd[i] is Rennerex.Devices.Tuple<byte, byte[]>)
+                if (lftd[i] is System.Tuple<byte, byte[]>)
                 {
-                    Rennerex.Devices.Tuple<byte, byte[]> tmp = (Rennerex.Devices.Tuple<byte, byte[]>)lftd[i];
-                    CommandsToExecute.Add(Rennerex.Devices.Tuple.Create<Command, byte[]>(
+                    System.Tuple<byte, byte[]> tmp = (System.Tuple<byte, byte[]>)lftd[i];
+                    CommandsToExecute.Add(System.Tuple.Create<Command, byte[]>(
                        (Command)tmp.Item1, tmp.Item2));
                 }
                 else
                 {
-                    CommandsToExecute.Add((Rennerex.Devices.Tuple<Command, byte[]>)lftd[i]);
+                    CommandsToExecute.Add((System.Tuple<Command, byte[]>)lftd[i]);
                 }
             }
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO.Ports;
 using System.Net.Sockets;
 using Rennerex.Devices;
-using Rennerex.Devices.DnILogger;
+using static Rennerex.Devices.DnILogger;
 using System.Threading;
 using System.Text;
 

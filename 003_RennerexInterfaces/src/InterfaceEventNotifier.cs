@@ -1,5 +1,5 @@
 using System;
-using Rennerex.Devices.DnILogger;
+using static Rennerex.Devices.DnILogger;
 
 namespace Rennerex.Interfaces
 {

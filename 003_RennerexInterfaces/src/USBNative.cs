@@ -9,6 +9,25 @@ namespace Rennerex.Interfaces.USB
     {
         #region constants
         public static readonly IntPtr INVALID_HANDLE_VALUE = new IntPtr(-1);
+
+        // Plain values of the flags and codes below, as the SetupAPI calls take them
+        public const uint DIGCF_PRESENT = (uint)DiGetClassFlags.DIGCF_PRESENT;
+        public const uint DIGCF_ALLCLASSES = (uint)DiGetClassFlags.DIGCF_ALLCLASSES;
+        public const uint DICS_FLAG_GLOBAL = (uint)DICS_FLAG.DICS_FLAG_GLOBAL;
+        public const uint DIREG_DEV = (uint)DIREG.DIREG_DEV;
+        public const uint KEY_READ = (uint)REGKEYSECURITY.KEY_READ;
+        public const int ERROR_INSUFFICIENT_BUFFER = (int)WinErrors.ERROR_INSUFFICIENT_BUFFER;
+        public const uint SPDRP_DEVICEDESC = (uint)SPDRP.SPDRP_DEVICEDESC;
+        public const uint SPDRP_HARDWAREID = (uint)SPDRP.SPDRP_HARDWAREID;
+        public const uint SPDRP_CLASS = (uint)SPDRP.SPDRP_CLASS;
+        public const uint SPDRP_MFG = (uint)SPDRP.SPDRP_MFG;
+        public const uint SPDRP_FRIENDLYNAME = (uint)SPDRP.SPDRP_FRIENDLYNAME;
+        public const uint SPDRP_LOCATION_INFORMATION = (uint)SPDRP.SPDRP_LOCATION_INFORMATION;
+        public const uint SPDRP_PHYSICAL_DEVICE_OBJECT_NAME = (uint)SPDRP.SPDRP_PHYSICAL_DEVICE_OBJECT_NAME;
+        public const uint SPDRP_BUSNUMBER = (uint)SPDRP.SPDRP_BUSNUMBER;
+        public const uint SPDRP_DEVTYPE = (uint)SPDRP.SPDRP_DEVTYPE;
+        public const uint SPDRP_ADDRESS = (uint)SPDRP.SPDRP_ADDRESS;
+        public const uint SPDRP_LOCATION_PATHS = (uint)SPDRP.SPDRP_LOCATION_PATHS;
         #endregion
 
         #region cfgMgr
@@ -446,7 +465,7 @@ namespace Rennerex.Interfaces.USB
             IntPtr ClassGuid, 
             string Enumerator, 
             IntPtr hwndParent, 
-            Int32 Flags);
+            UInt32 Flags);
 
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace Rennerex.Devices
 {
     [Serializable]
-    public struct MonitorConfiguration
+    public class MonitorConfiguration
     {
         // Monitor Config Info
         public ushort SamplingRate;

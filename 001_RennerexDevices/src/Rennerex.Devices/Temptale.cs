@@ -12,6 +12,23 @@ namespace Rennerex.Devices
         private  const string DefaultAlphaSerialNumber = "4BSN4BSN4B";
 
         #region member variables
+        /// <summary>
+        /// Offsets in the rennerex configuration page 0 (the getters read the number of data points at 16-17).
+        /// </summary>
+        protected enum Index
+        {
+            Number_of_data_points = 16
+        }
+
+        /// <summary>
+        /// Offsets in the user configuration page 2 (the StartTime and StopTime getters read 4-7 and 8-11).
+        /// </summary>
+        protected static class AlarmSettings
+        {
+            public const int StartTime = 4;
+            public const int StopTime = 8;
+        }
+
         protected Dictionary<uint, byte[]> rennerexConfigPages = new Dictionary<uint, byte[]>();
         protected Dictionary<uint, byte[]> userConfigPages = new Dictionary<uint, byte[]>();
         protected Dictionary<uint, byte[]> userInfoPages = new Dictionary<uint, byte[]>();
@@ -108,7 +125,7 @@ namespace Rennerex.Devices
             Utilities.AssignBytes(userConfigPages[2], AlarmSettings.StopTime, stopTime, 4);
 
             ushort nNumberOfDataPoints = Convert.ToUInt16(sensor.Element("NumberOfPoints").Attribute("V").Value, xmlCulture);
-            Utilities.AssignBytes(rennerexConfigPages[0], (uint)Index.Number_of_data_points, nNumberOfDataPoints, 2);
+            Utilities.AssignBytes(rennerexConfigPages[0], (int)Index.Number_of_data_points, nNumberOfDataPoints, 2);
         }
         #endregion
 
@@ -286,7 +303,7 @@ namespace Rennerex.Devices
 
         internal override void InitializeForConfiguration()
         {
-            Utilities.AssignBytes(rennerexConfigPages[0], (UInt32)Index.Number_of_data_points, UInt16.MinValue, 2);
+            Utilities.AssignBytes(rennerexConfigPages[0], (int)Index.Number_of_data_points, UInt16.MinValue, 2);
         }
 
         internal override void PopulateFromOldXml(XDocument xdoc, CultureInfo xmlCulture)

@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Xml.Linq;
 using System.Threading;
 
-using Rennerex.Utilities;
 
 namespace Rennerex.Devices
 {

@@ -8,7 +8,7 @@ using Convert = System.Convert;
 
 namespace Rennerex.Devices
 {
-    public class Utilities
+    public static class Utilities
     {
         #region Class Members
 
@@ -163,7 +163,7 @@ namespace Rennerex.Devices
 
         #region TTX/TTV XML Parsing Routines
 
-        public static T ExtractValueOrDefault<T>(XElement element, string sNodeName, CultureInfo xmlCulture, Func<string, CultureInfo, T> converter)
+        public static T ExtractValueOrDefault<T>(this XElement element, string sNodeName, CultureInfo xmlCulture, Func<string, CultureInfo, T> converter)
         {
             T retVal = default(T);
 

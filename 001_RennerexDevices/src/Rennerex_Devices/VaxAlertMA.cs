@@ -16,6 +16,10 @@ namespace Rennerex.Devices
             Event1, Event2, Event3, Event4, Event5, Event6, Event7, Event8, Event9
         }
 
+        // Indices of the configuration pages
+        private enum rennerexConfigPageID : uint { Page0, Page1, Page2 }
+        private enum userConfigPageID : uint { Page0, Page1, Page2 }
+
         const int ALARM_TYPE_SIZE = 1;
         const int ELAPSED_TIME_SIZE = 3;
         const int TRIPPED_TEMP_SIZE = 3;

@@ -858,7 +858,7 @@ namespace Rennerex.Interfaces
 
             Status status = ExecuteSerialCommands(commands, null).Item1;
 
-            if (serialCommunicator.CommunicationStatus == CommunicationStatus.Success)
+            if (serialCommunicator.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
             {
                 oldCommandList.AddRange(commands);
                 results.AddRange(serialCommunicator.Result);
@@ -877,7 +877,7 @@ namespace Rennerex.Interfaces
 
                 var serialCommunicator = this.serialCommunicator as SerialCommunicator;
                 var status = ExecuteSerialCommands(commandList, null).Item1; // Execute the commands
-                if (serialCommunicator.CommunicationStatus == CommunicationStatus.Success)
+                if (serialCommunicator.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
                 {
                     response = serialCommunicator.Result[0]; // We are only expecting a single result back, it contains all of the results
                     var serialResponse = ProcessPacket("ReadSbrfLocations() ", response);
@@ -908,7 +908,7 @@ namespace Rennerex.Interfaces
             var commandList = new ArrayList() { Tuple.Create<Command, byte[]>(Command.ReadRFConfig, new byte[]{ (byte)nPage})};
             var serialCommunicator = this.serialCommunicator as SerialCommunicator;
             var status = ExecuteSerialCommands(commandList, null).Item1; // Execute the commands
-            if (serialCommunicator.CommunicationStatus == CommunicationStatus.Success)
+            if (serialCommunicator.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
             {
                 var response = serialCommunicator.Result[0]; // We are only expecting a single result back, it contains all of the results
                 var readPacketInfo = ProcessPacket(sPrefix, response);
@@ -970,7 +970,7 @@ namespace Rennerex.Interfaces
 
                 var serialCommunicator = this.serialCommunicator as SerialCommunicator;
                 var status = ExecuteSerialCommands(commandList, null).Item1 ; // Execute the commands
-                if (serialCommunicator.CommunicationStatus == CommunicationStatus.Success)
+                if (serialCommunicator.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
                 {
                     switch (serialCommunicator.Result[0][0])
                     {
@@ -1005,14 +1005,14 @@ namespace Rennerex.Interfaces
             {
                 this.serialCommunicator.Dispose();
                 rfCommunicator = new RF2SerialCommunicator(ID);
-                if (rfCommunicator.CommunicationStatus != CommunicationStatus.Success)
+                if (rfCommunicator.CommunicationStatus != CommunicationStatus.ExecutionSuccessful)
                 {
                     return Status.TTRF2CommunicatorInitFailed;
                 }
                 this.serialCommunicator = rfCommunicator;
             }
             ExecuteSerialCommands(commandList, null); // Execute the commands
-            if (rfCommunicator.CommunicationStatus == CommunicationStatus.Success)
+            if (rfCommunicator.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
             {
                 switch ((MonitorResponse)rfCommunicator.Result[0])
                 {
@@ -1499,7 +1499,7 @@ namespace Rennerex.Interfaces
                     ArrayList commandList = GetReadStatusCommands(device);
                     snapInterface = this.serialCommunicator as SerialCommunicator;
                     var status = ExecuteSerialCommands(commandList, null).Item1;
-                    if (snapInterface.CommunicationStatus == CommunicationStatus.Success)
+                    if (snapInterface.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
                     {
                         if (device is IModularSerialMonitor)
                         {
@@ -1596,14 +1596,14 @@ namespace Rennerex.Interfaces
                     var readCommands = GetReadConfigCommands(device, true);
                     serialCommunicator.Dispose();
                     RF2SerialCommunicator rfCommunicator = new RF2SerialCommunicator(ID);
-                    if (rfCommunicator.CommunicationStatus != CommunicationStatus.Success)
+                    if (rfCommunicator.CommunicationStatus != CommunicationStatus.ExecutionSuccessful)
                     {
                         return Status.TTRF2CommunicatorInitFailed;
                     }
                     this.serialCommunicator = rfCommunicator;
 
                     Status status = ExecuteSerialCommands(readCommands, null).Item1; // Execute the commands
-                    if (rfCommunicator.CommunicationStatus == CommunicationStatus.Success)
+                    if (rfCommunicator.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
                     {
                         (device as TTRF2).SetConfiguration(rfCommunicator.Result);
                         this.attachedDevice = device;
@@ -1630,7 +1630,7 @@ namespace Rennerex.Interfaces
                     ArrayList commandList = GetReadConfigCommands(device, true);
                     Status status = ExecuteSerialCommands(commandList, null).Item1; // Execute the commands
                     snapInterface = this.serialCommunicator as SerialCommunicator;
-                    if (snapInterface.CommunicationStatus == CommunicationStatus.Success)
+                    if (snapInterface.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
                     {
                         if (device is IModularSerialMonitor)
                         {
@@ -1707,7 +1707,7 @@ namespace Rennerex.Interfaces
                             commandList.Add(Tuple.Create<Command, byte[]>(Command.ExtendedDownload, new byte[] { 0x00 }));
                             this.serialCommunicator.Dispose();
                             RF2SerialCommunicator rfCommunicator = new RF2SerialCommunicator(ID);
-                            if(rfCommunicator.CommunicationStatus != CommunicationStatus.Success)
+                            if(rfCommunicator.CommunicationStatus != CommunicationStatus.ExecutionSuccessful)
                             {
                                 device = null;
                             }
@@ -1810,7 +1810,7 @@ namespace Rennerex.Interfaces
                     try
                     {
                         snapInterface.PingForProtocol();
-                        if (snapInterface.CommunicationStatus == CommunicationStatus.Success)
+                        if (snapInterface.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
                         {
                             var protocolMonitor = MonitorDetector.Instance.BuildNewMonitorWithProtocol(snapInterface.Protocol);
                             if (protocolMonitor != null)
@@ -1917,7 +1917,7 @@ namespace Rennerex.Interfaces
 
                     snapInterface = this.serialCommunicator as SerialCommunicator;
                     var status = ExecuteSerialCommands(commandList, null).Item1; // Execute the commands
-                    if (snapInterface.CommunicationStatus == CommunicationStatus.Success)
+                    if (snapInterface.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
                     {
                         var ttmini = device as TTMini;
 
@@ -1931,7 +1931,7 @@ namespace Rennerex.Interfaces
                             device.SetConfiguration(results.ToArray());
 
                             // A stopped TTMini has no data to download, so the download is skipped.
-                            if (device.CommandByte == AbstractTemptale.State.Stop)
+                            if (device.CommandByte == AbstractTemptale.State.STOPPED)
                             {
                                 var NoNeedtoSendDownloadHederCommand = Status.DeviceSleeping;
                                 status = NoNeedtoSendDownloadHederCommand;
@@ -1950,7 +1950,7 @@ namespace Rennerex.Interfaces
                             commandList.Clear();
                             commandList.Add(Tuple.Create(Command.TTMiniReadEeprom, parameter));
                             status = ExecuteSerialCommands(commandList, null).Item1;
-                            if (snapInterface.CommunicationStatus == CommunicationStatus.Success)
+                            if (snapInterface.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
                             {
                                 var serialResponse = ProcessPacket(sPrefix, snapInterface.Result[0]);
 
@@ -1978,14 +1978,14 @@ namespace Rennerex.Interfaces
 
                     this.serialCommunicator.Dispose();
                     RF2SerialCommunicator rfCommunicator = new RF2SerialCommunicator(this.ID);
-                    if (rfCommunicator.CommunicationStatus != CommunicationStatus.Success)
+                    if (rfCommunicator.CommunicationStatus != CommunicationStatus.ExecutionSuccessful)
                     {
                         return Status.TTRF2CommunicatorInitFailed;
                     }
                     this.serialCommunicator = rfCommunicator;
 
                     Status status = ExecuteSerialCommands(commandList, null).Item1; // Execute the commands
-                    if (rfCommunicator.CommunicationStatus == CommunicationStatus.Success)
+                    if (rfCommunicator.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
                     {
                         (device as TTRF2).DownloadAll(rfCommunicator.Result);
                         this.serialCommunicator = new SerialCommunicator(this.ID, this.InterfaceType);
@@ -2006,7 +2006,7 @@ namespace Rennerex.Interfaces
                    
                     Status status = ExecuteSerialCommands(commandList, null).Item1; // Execute the commands
                     snapInterface = this.serialCommunicator as SerialCommunicator;
-                    if (snapInterface.CommunicationStatus == CommunicationStatus.Success)
+                    if (snapInterface.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
                     {
                         if (device is IModularSerialMonitor)
                         {
@@ -2172,7 +2172,7 @@ namespace Rennerex.Interfaces
                             {
                                 this.serialCommunicator.Dispose();
                                 RF2SerialCommunicator newCommunicator = new RF2SerialCommunicator(this.ID);
-                                if (newCommunicator.CommunicationStatus != CommunicationStatus.Success)
+                                if (newCommunicator.CommunicationStatus != CommunicationStatus.ExecutionSuccessful)
                                 {
                                     return Status.TTRF2CommunicatorInitFailed;
                                 }
@@ -2274,7 +2274,7 @@ namespace Rennerex.Interfaces
                         }
                     }
 
-                    if (snapInterface.CommunicationStatus == CommunicationStatus.Success)
+                    if (snapInterface.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
                     {
                         if (device is IModularSerialMonitor)
                         {
@@ -2289,9 +2289,9 @@ namespace Rennerex.Interfaces
                             {
                                 case VerifyConfigureStatus.Success:
                                     return Status.Success;
-                                case VerifyConfigureStatus.InvalidPacket:
+                                case VerifyConfigureStatus.InvalidPacketFormat:
                                     return Status.InvalidPacketFormat;
-                                case VerifyConfigureStatus.CheckSumFailure:
+                                case VerifyConfigureStatus.ChecksumError:
                                     return Status.ChecksumError;
                             }
                             return Status.VerificationError;
@@ -2400,7 +2400,7 @@ namespace Rennerex.Interfaces
                 snapInterface = this.serialCommunicator as SerialCommunicator;
                 Status status = ExecuteSerialCommands(commandList, null).Item1; // Read the buffer back
 
-                if (snapInterface.CommunicationStatus == CommunicationStatus.Success)
+                if (snapInterface.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
                 {
                     // Find index of the ReadBuffer response
                     var readCertPagesIndex = 0;
@@ -2473,7 +2473,7 @@ namespace Rennerex.Interfaces
                 snapInterface = this.serialCommunicator as SerialCommunicator;
                 Status status = ExecuteSerialCommands(commandList, null).Item1; // Read the buffer back
 
-                if (snapInterface.CommunicationStatus == CommunicationStatus.Success)
+                if (snapInterface.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
                 {
                     return VerifyConfiguration(sT2WPrefix, commandList, snapInterface.Result);
                 }
@@ -2548,7 +2548,7 @@ namespace Rennerex.Interfaces
                     case RennerexInterfaceType.USB_TTULTRA_SERIAL:
                         serialCommunicator.SetData(commandList, onFinished);
                         serialCommunicator.Start();
-                        if (serialCommunicator.CommunicationStatus == CommunicationStatus.Success)
+                        if (serialCommunicator.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
                         {
                             results = serialCommunicator.Result;
                         }
@@ -2632,7 +2632,7 @@ namespace Rennerex.Interfaces
             AddModularCommandsToCommandList(commands, commandList);
 
             var status = ExecuteSerialCommands(commandList, null).Item1;
-            if(serialCommunicator.CommunicationStatus != CommunicationStatus.Success)
+            if(serialCommunicator.CommunicationStatus != CommunicationStatus.ExecutionSuccessful)
             {
                 return status;
             }
@@ -2707,7 +2707,7 @@ namespace Rennerex.Interfaces
                 // Execute the commands
                 Status status = ExecuteSerialCommands(commandList, null).Item1; // Execute the commands.
                 snapInterface = this.serialCommunicator as SerialCommunicator;
-                if (snapInterface.CommunicationStatus == CommunicationStatus.Success)
+                if (snapInterface.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
                 {
                     return VerifyConfiguration(sPrefix, commandList, snapInterface.Result); 
                 }
@@ -2775,7 +2775,7 @@ namespace Rennerex.Interfaces
                 // Execute the commands
                 Status status = ExecuteSerialCommands(commandList, null).Item1; // Execute the commands.
                 snapInterface = this.serialCommunicator as SerialCommunicator;
-                if (snapInterface.CommunicationStatus == CommunicationStatus.Success)
+                if (snapInterface.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
                 {
                     return VerifyConfiguration(sPrefix, commandList, snapInterface.Result);
                 }

@@ -224,7 +224,7 @@ namespace Rennerex.TrayApp
             m_TempTaleInterface = interfaces.Where(x => x.ID.Equals(deviceId)).FirstOrDefault();
 
             LOGGER.Info("  Guessing the connected device : {0}", deviceId);
-            Rennerex.Devices.Tuple<TemptaleInterface.Status, AbstractTemptale> status = m_TempTaleInterface.GuessConnectedDevice();
+            System.Tuple<TemptaleInterface.Status, AbstractTemptale> status = m_TempTaleInterface.GuessConnectedDevice();
             if (status.Item1 == TemptaleInterface.Status.Success)
             {
                 LOGGER.Info(string.Format("  Reading configuration from connected device Type : {0}", status.Item2.MonitorType));
@@ -535,7 +535,7 @@ namespace Rennerex.TrayApp
                     return;
                 }
                 LOGGER.Info("GuessConnectedDevice ...");
-                Rennerex.Devices.Tuple<TemptaleInterface.Status, AbstractTemptale> status = m_TempTaleInterface.GuessConnectedDevice();
+                System.Tuple<TemptaleInterface.Status, AbstractTemptale> status = m_TempTaleInterface.GuessConnectedDevice();
                 TemptaleInterface.Status readStatus = status.Item1;
                 if (readStatus != TemptaleInterface.Status.Success)
                 {
@@ -611,7 +611,7 @@ namespace Rennerex.TrayApp
                     return;
                 }
                 LOGGER.Info("GuessConnectedDevice ...");
-                Rennerex.Devices.Tuple<TemptaleInterface.Status, AbstractTemptale> status = m_TempTaleInterface.GuessConnectedDevice();
+                System.Tuple<TemptaleInterface.Status, AbstractTemptale> status = m_TempTaleInterface.GuessConnectedDevice();
                 TemptaleInterface.Status readStatus = status.Item1;
                 if (readStatus != TemptaleInterface.Status.Success)
                 {

@@ -16,7 +16,7 @@ namespace Rennerex.Devices
         const int MEASUREMENT_INTERVAL_CONST = 30;
 
         #region PrivateMembers
-        private MonitorConfiguration _monitorConfiguration; // Our Monitor Configuration Object
+        private MonitorConfiguration _monitorConfiguration = new MonitorConfiguration(); // Our Monitor Configuration Object
         private string sMonitorID = string.Empty;           // Our Monitor ID
 
         public RF2MaximumDataLength _maxDataLength;         // Device EEPROM
@@ -254,7 +254,7 @@ namespace Rennerex.Devices
 
         public override uint MeasurementInterval
         {
-            get { return _monitorConfiguration.SamplingRate * MEASUREMENT_INTERVAL_CONST; }
+            get { return (uint)(_monitorConfiguration.SamplingRate * MEASUREMENT_INTERVAL_CONST); }
             set
             {
                 // Store even seconds called "measurement interval"
@@ -783,7 +783,7 @@ namespace Rennerex.Devices
 
             // Temperature Data.  No Humidity or Light Data.
             sensorData[0] = new LegacySensorData(StartTime, StartUpDelay, MeasurementInterval);
-            sensorData[0].PopulateFromXml(xdoc, xmlCulture);
+            sensorData[0].PopulateFromXml(xdoc, xmlCulture, SensorIndex.Sensor1, StartTime, StartUpDelay, MeasurementInterval);
         }
 
         protected void ReadTempData()

@@ -5,6 +5,7 @@ using com.zenmera.protobuf;
 using System.Xml.Linq;
 using Rennerex.Devices;
 using System.Linq.Expressions;
+using DynamicExpression = System.Linq.Dynamic.Core.DynamicExpressionParser;
 using Rennerex.Protobuf;
 using System.Reflection;
 

@@ -6,6 +6,7 @@ using System.Xml.Linq;
 using Rennerex.Devices;
 using System.Reflection;
 using System.Linq.Expressions;
+using DynamicExpression = System.Linq.Dynamic.Core.DynamicExpressionParser;
 using Rennerex.Protobuf;
 
 namespace Rennerex.Interfaces.Modular

@@ -1,5 +1,4 @@
 using Rennerex.Devices;
-using Rennerex.Devices.Common;
 using Rennerex.Interfaces.USB;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using com.zenmera.protobuf;
 using com.zenmera.protobuf.greylock;
 using Rennerex.Devices;
-using com.zenmera.protobuf.serial;
 
 namespace Rennerex.Interfaces.Modular.TTGeoHawk
 {

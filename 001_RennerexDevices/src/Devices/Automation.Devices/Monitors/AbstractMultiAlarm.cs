@@ -989,7 +989,7 @@ namespace Rennerex.Devices
         TripNumber = ((uint)(response[11] << 24) | (uint)(response[10] << 16) |
                       (uint)(response[9] << 8) | response[8]).ToString(),
         EepromSize = (Enum.IsDefined(typeof(EepromSize), (int)response[12])) ?
-          (EepromSize)response[12] : EepromSize.NONE,
+          (EepromSize)response[12] : EepromSize.UNKNOWN,
         CommandByte = (Enum.IsDefined(typeof(State), (response[13] & 0x1F))) ?
           (State)(response[13] & 0x1F) : State.NOTSTARTED,
         CustomerResets = (ushort)((response[15] << 8) | response[14]),

@@ -645,7 +645,7 @@ namespace Rennerex.Interfaces
                     
                     Boolean ret = false;
 
-                    foreach (Rennerex.Devices.Tuple<Command, byte[]> comm in CommandsToExecute)
+                    foreach (System.Tuple<Command, byte[]> comm in CommandsToExecute)
                     {
                         if (CommunicationStatus != CommunicationStatus.ExecutionSuccessful)
                         {
@@ -840,7 +840,7 @@ namespace Rennerex.Interfaces
             CmdWorkingResult = null;
             byte[] commData = new byte[1];
             commData[0] = (byte)interval;
-            bfp.sendSerial((byte)Command.SetLEDPatter, commData);
+            bfp.sendSerial((byte)Command.SetLEDPattern, commData);
             return CmdWorkingResetEvent.WaitOne(5000);
         }
         

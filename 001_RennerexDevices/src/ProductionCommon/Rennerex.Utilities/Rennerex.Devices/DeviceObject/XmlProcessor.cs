@@ -9,7 +9,7 @@ using System.Reflection;
 using System.Resources;
 
 using Rennerex.Devices.Properties;
-using Utilities;
+using static Rennerex.Devices.Utilities;
 
 namespace Rennerex.Devices
 {
@@ -464,7 +464,6 @@ namespace Rennerex.Devices
                 sFilePath = sFilePath + filename;
 
                 if ((device is TT4)
-                    || (device is TT3)
                     || (device is TT4Plus)
                     || (device is TT4USB)
                     || (device is TTMini)
