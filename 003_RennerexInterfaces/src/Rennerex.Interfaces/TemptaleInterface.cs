@@ -48,7 +48,8 @@ namespace Rennerex.Interfaces
             DeviceIsSingleUse,
             InvalidPacketFormat,
             DriveAccessError,
-            TTRF2CommunicatorInitFailed
+            TTRF2CommunicatorInitFailed,
+            None
         }
 
         #endregion

@@ -179,7 +179,7 @@ namespace Rennerex.TrayApp
                     return;
                 }
                 LOGGER.Info("  Interface type for the selected device is {0}", device.interfaceType);
-                if (device.interfaceType == RennerexInterfaceType.Unknown)
+                if (device.interfaceType == RennerexInterfaceType.UNKNOWN)
                 {
                     LOGGER.Info("  Unknown interface type for the device {0}.", deviceID);
                     myHub?.Invoke<string>("DownloadFailed", deviceID);
@@ -388,7 +388,7 @@ namespace Rennerex.TrayApp
                     RennerexInterface senInterface = new RennerexInterface();
                     senInterface.deviceId = interfaceItem.foundInterface.ID;
                     senInterface.deviceName = interfaceItem.foundInterface.DeviceName;
-                    senInterface.interfaceType = interfaceItem.foundInterface.InterfaceType;
+                    senInterface.interfaceType = (RennerexInterfaceType)interfaceItem.foundInterface.InterfaceType;
                     string driveLetter = interfaceItem.foundInterface.IsDriveObject ? interfaceItem.foundInterface.ID : "";
                     senInterface.interfaceName = string.Format("{0} {1}", driveLetter, GetInterfaceName(senInterface.interfaceType));
                     dniWrapper.ReadInterfaceConfig(interfaceItem.foundInterface.ID, senInterface);
@@ -420,55 +420,55 @@ namespace Rennerex.TrayApp
             string interfaceName = "Unknown";
             switch (interfaceType)
             {
-                case RennerexInterfaceType.LegacySerial:
+                case RennerexInterfaceType.SERIAL_INTERFACE_PLUS:
                     interfaceName = TrayAppResource.s_sSERIAL_INTERFACE_PLUS;
                     break;
-                case RennerexInterfaceType.RennerexRfFixture:
+                case RennerexInterfaceType.SERIAL_FIXTURE:
                     interfaceName = TrayAppResource.s_sSERIAL_FIXTURE;
                     break;
-                case RennerexInterfaceType.LegacyUsb:
+                case RennerexInterfaceType.USB_INTERFACE_PLUS:
                     interfaceName = TrayAppResource.s_sUSB_INTERFACE_PLUS;
                     break;
-                case RennerexInterfaceType.UsbRennerexRfCable:
+                case RennerexInterfaceType.USB_RENNEREX_RF_CABLE:
                     interfaceName = TrayAppResource.s_sUSB_RENNEREX_RF_CABLE;
                     break;
-                case RennerexInterfaceType.UsbTT4:
+                case RennerexInterfaceType.USB_TT4:
                     interfaceName = TrayAppResource.s_sUSB_TT4;
                     break;
-                case RennerexInterfaceType.UsbTT4MaSerial:
+                case RennerexInterfaceType.USB_TT4MA_SERIAL:
                     interfaceName = TrayAppResource.s_sUSB_TT4MA_SERIAL;
                     break;
-                case RennerexInterfaceType.UsbTT4MaDrive:
+                case RennerexInterfaceType.USB_TT4MA_DRIVE:
                     interfaceName = TrayAppResource.s_sUSB_TT4MA_DRIVE;
                     break;
-                case RennerexInterfaceType.TTMini:
+                case RennerexInterfaceType.TT_MINI:
                     interfaceName = TrayAppResource.s_sTT_MINI;
                     break;
-                case RennerexInterfaceType.UsbVaxAlertSerial:
+                case RennerexInterfaceType.USB_VAXALERT_SERIAL:
                     interfaceName = TrayAppResource.s_sUSB_VAXALERT_SERIAL;
                     break;
-                case RennerexInterfaceType.UsbVaxAlertDrive:
+                case RennerexInterfaceType.USB_VAXALERT_DRIVE:
                     interfaceName = TrayAppResource.s_sUSB_VAXALERT_DRIVE;
                     break;
-                case RennerexInterfaceType.UsbTTGeoSerial:
+                case RennerexInterfaceType.USB_TTGEO_SERIAL:
                     interfaceName = TrayAppResource.s_sUSB_TTGEO_SERIAL;
                     break;
-                case RennerexInterfaceType.UsbTTGeoDrive:
+                case RennerexInterfaceType.USB_TTGEO_DRIVE:
                     interfaceName = TrayAppResource.s_sUSB_TTGEO_DRIVE;
                     break;
-                case RennerexInterfaceType.UsbTtDirectDrive:
+                case RennerexInterfaceType.USB_TTDIRECT_DRIVE:
                     interfaceName = TrayAppResource.s_sUSB_TTDIRECT_DRIVE;
                     break;
-                case RennerexInterfaceType.UsbTtDirectSerial:
+                case RennerexInterfaceType.USB_TTDIRECT_SERIAL:
                     interfaceName = TrayAppResource.s_sUSB_TTDIRECT_SERIAL;
                     break;
-                case RennerexInterfaceType.UsbTtMiniCable:
+                case RennerexInterfaceType.USB_TT_MINI_CABLE:
                     interfaceName = TrayAppResource.s_sUSB_TT_MINI_CABLE;
                     break;
-                case RennerexInterfaceType.UsbTtUltraDrive:
+                case RennerexInterfaceType.USB_TTULTRA_DRIVE:
                     interfaceName = TrayAppResource.s_sUSB_TTULTRA_DRIVE;
                     break;
-                case RennerexInterfaceType.UsbTtUltraSerial:
+                case RennerexInterfaceType.USB_TTULTRA_SERIAL:
                     interfaceName = TrayAppResource.s_sUSB_TTULTRA_SERIAL;
                     break;
                 default:

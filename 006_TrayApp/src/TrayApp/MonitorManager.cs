@@ -11,7 +11,7 @@ using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using Unity.Interception.Utilities;
+using Rennerex.TraditionalMonitorWrapper;
 using RennerexInterfaceType = Rennerex.Interfaces.RennerexInterfaceType;
 
 namespace Rennerex.TrayApp
@@ -38,17 +38,6 @@ namespace Rennerex.TrayApp
             TemptaleInterfaceCollector.Instance.Initialize();
             TemptaleInterfaceCollector.Instance.InterfaceCollectionUpdate += Instance_InterfaceCollectionUpdate;
             m_UnSupportedInterfaceTyps = new List<RennerexInterfaceType>();
-            m_UnSupportedInterfaceTyps.Add(RennerexInterfaceType.IntuitiveInterface);
-            m_UnSupportedInterfaceTyps.Add(RennerexInterfaceType.NabaztagInterface);
-            m_UnSupportedInterfaceTyps.Add(RennerexInterfaceType.PySMonitorInterface);
-            m_UnSupportedInterfaceTyps.Add(RennerexInterfaceType.BardacInterface);
-            m_UnSupportedInterfaceTyps.Add(RennerexInterfaceType.VirtualPositionInterface);
-            m_UnSupportedInterfaceTyps.Add(RennerexInterfaceType.VirtualSerialInterface);
-            m_UnSupportedInterfaceTyps.Add(RennerexInterfaceType.VirtualShockInterface);
-            m_UnSupportedInterfaceTyps.Add(RennerexInterfaceType.VirtualTemperatureInterface);
-            m_UnSupportedInterfaceTyps.Add(RennerexInterfaceType.VirtualShipperInterface);
-            m_UnSupportedInterfaceTyps.Add(RennerexInterfaceType.VolatileSerialInterface);
-            m_UnSupportedInterfaceTyps.Add(RennerexInterfaceType.TT3A4S1EInterface);
         }
 
         static bool IsForTesting
@@ -75,7 +64,7 @@ namespace Rennerex.TrayApp
                     // return a list
                     foreach (RennerexMonitor testingMonitor in testingMonitors)
                     {
-                        TemptaleInterface ttI = new TemptaleInterface(testingMonitor.ID, testingMonitor.ID, testingMonitor.Type, false);
+                        TemptaleInterface ttI = new TemptaleInterface(testingMonitor.ID, testingMonitor.ID, testingMonitor.Type, false, null);
                         monitorList.Add(new DetectedInterface { foundInterface = ttI, isDefault = false });
                     }
                     return monitorList;
@@ -148,10 +137,10 @@ namespace Rennerex.TrayApp
             LOGGER.Info("****************  Auto Detect interfaces  **************");
             LOGGER.Info("  Collection item is notified with added :{0} and removed: {1} items", added.Count, removed.Count);
             LOGGER.Info(" Current detected interfaces list : {0}", m_DetectedInterfaces.Count);
-            added.ForEach(item =>
+            added.ToList().ForEach(item =>
             {
                 LOGGER.Info("  Monitor Details Id:{0} Type:{1}", item.ID, item.InterfaceType);
-                if (item.IsDriveObject || item.InterfaceType == RennerexInterfaceType.NabaztagInterface)
+                if (item.IsDriveObject)
                     return;
                 LOGGER.Info("  Checking if device exists in list");
                 var existingInterface = m_DetectedInterfaces.Where(x => x.foundInterface.ID == item.ID).FirstOrDefault();
@@ -307,7 +296,7 @@ namespace Rennerex.TrayApp
                     }
                     return testingMonitor.FilePath;
                 }
-                Model.RennerexInterfaceType monitorType = Model.RennerexInterfaceType.DefaultInterface;
+                Model.RennerexInterfaceType monitorType = Model.RennerexInterfaceType.UNKNOWN;
                 LOGGER.Info("  Getting the Monitor Type.");
                 GetTempTaleInterface(deviceName, out monitorType);
                 m_nMonitorType = monitorType;
@@ -330,7 +319,7 @@ namespace Rennerex.TrayApp
                 LOGGER.Info("  Writing data to the file.");
                 string path = Path.GetTempPath();
                 string ft = Constants.FILETYPE_TTX;
-                if (deviceInfo is TT4 || deviceInfo is TT3 || deviceInfo is TT4Plus || deviceInfo is TT4USB || deviceInfo is TTMini || deviceInfo is TTDirect)
+                if (deviceInfo is TT4 || deviceInfo is TT4Plus || deviceInfo is TT4USB || deviceInfo is TTMini || deviceInfo is TTDirect)
                 {
                     ft = ".ttx";
                 }
@@ -380,15 +369,15 @@ namespace Rennerex.TrayApp
                         {
                             switch (state)
                             {
-                                case DownloadStates.stopped_used:
+                                case DownloadStates.StopSingleUse:
                                     LOGGER.Info("  StopSingleUse state has been received. Trying to stop the monitor.");
                                     m_TempTaleInterface.StopDevice();
                                     break;
-                                case DownloadStates.stopped_pending:
+                                case DownloadStates.StopMultiUse:
                                     LOGGER.Info("  StopMultiUse state has been received. Trying to stop the monitor.");
                                     m_TempTaleInterface.StopDevice();
                                     break;
-                                case DownloadStates.running:
+                                case DownloadStates.ContinueMultiUse:
                                     LOGGER.Info("  ContinueMultiUse state has been received. Do nothing..");
                                     break;
                             }
@@ -404,7 +393,7 @@ namespace Rennerex.TrayApp
                             //This is a non-supported state.
                             throw new DNIException("Cannot download when device is in SLEEPING state.");
                         }
-                    case AbstractTemptale.State.WAKE_UP_PENDING:
+                    case AbstractTemptale.State.STARTUPDELAY:
                         {
                             //This is a non-supported state.
                             throw new DNIException("Cannot download when device is in STARTUP DELAY state.");
@@ -431,7 +420,7 @@ namespace Rennerex.TrayApp
         /// </summary>
         private TemptaleInterface GetTempTaleInterface(string deviceName, out Model.RennerexInterfaceType MonitorType)
         {            
-            MonitorType = Model.RennerexInterfaceType.DefaultInterface;
+            MonitorType = Model.RennerexInterfaceType.UNKNOWN;
             for (int retry = 1; retry < 5; retry++)
             {
                 GetTempTaleInterfaceFromHandler(deviceName, out MonitorType);
@@ -450,7 +439,7 @@ namespace Rennerex.TrayApp
 
             if (null == m_TempTaleInterface)
             {
-                MonitorType = Model.RennerexInterfaceType.DefaultInterface;
+                MonitorType = Model.RennerexInterfaceType.UNKNOWN;
                 LOGGER.Error("  Unable to read the monitor type.");
                 throw new DNIException("TRAYAPP_ERROR_100");
             }
@@ -462,7 +451,7 @@ namespace Rennerex.TrayApp
         /// </summary>
         private void GetTempTaleInterfaceFromHandler(string deviceName, out Model.RennerexInterfaceType MonitorType)
         {
-            MonitorType = Model.RennerexInterfaceType.DefaultInterface;
+            MonitorType = Model.RennerexInterfaceType.UNKNOWN;
             LOGGER.Info(string.Format("  Entering GetTempTaleInterfaceFromHandler for {0}, as {1}", deviceName, MonitorType));
             var tempTaleInterfaces = TemptaleInterfaceCollector.Instance.ActiveInterfaces();
             m_TempTaleInterface = null;
@@ -471,28 +460,17 @@ namespace Rennerex.TrayApp
             {
                 if (tempTaleInterface.ID == deviceName)
                 {
-                    if (tempTaleInterface.InterfaceType == RennerexInterfaceType.BardacInterface ||
-                        tempTaleInterface.InterfaceType == RennerexInterfaceType.TT3A4S1EInterface ||
-                        tempTaleInterface.InterfaceType == RennerexInterfaceType.PySMonitorInterface ||
-                        tempTaleInterface.InterfaceType == RennerexInterfaceType.IntuitiveInterface ||
-                        tempTaleInterface.InterfaceType == RennerexInterfaceType.EmeraldInterface ||
-                        tempTaleInterface.InterfaceType == RennerexInterfaceType.CryopakInterface ||
-                        tempTaleInterface.InterfaceType == RennerexInterfaceType.DioxideInterface)
+                    if (tempTaleInterface.InterfaceType == RennerexInterfaceType.SERIAL_INTERFACE_PLUS ||
+                        tempTaleInterface.InterfaceType == RennerexInterfaceType.USB_INTERFACE_PLUS ||
+                        tempTaleInterface.InterfaceType == RennerexInterfaceType.USB_RENNEREX_RF_CABLE ||
+                        tempTaleInterface.InterfaceType == RennerexInterfaceType.USB_TT4 ||
+                        tempTaleInterface.InterfaceType == RennerexInterfaceType.USB_TT4MA_SERIAL ||
+                        tempTaleInterface.InterfaceType == RennerexInterfaceType.USB_TTDIRECT_SERIAL ||
+                        tempTaleInterface.InterfaceType == RennerexInterfaceType.USB_TTULTRA_SERIAL ||
+                        tempTaleInterface.InterfaceType == RennerexInterfaceType.TT_MINI)
                     {
                         m_TempTaleInterface = tempTaleInterface;
                         MonitorType = (Model.RennerexInterfaceType)tempTaleInterface.InterfaceType;
-                        break;
-                    }
-                }
-            }
-            if (null == m_TempTaleInterface)
-            {
-                foreach (TemptaleInterface tempTaleInterface in tempTaleInterfaces)
-                {
-                    if (tempTaleInterface.ID == deviceName && tempTaleInterface.InterfaceType == RennerexInterfaceType.UHHFInterface)
-                    {
-                        m_TempTaleInterface = tempTaleInterface;
-                        MonitorType = Model.RennerexInterfaceType.UHHFInterface;
                         break;
                     }
                 }
@@ -527,7 +505,7 @@ namespace Rennerex.TrayApp
                     return;
                 }
 
-                Model.RennerexInterfaceType monitorType = Model.RennerexInterfaceType.DefaultInterface;
+                Model.RennerexInterfaceType monitorType = Model.RennerexInterfaceType.UNKNOWN;
                 GetTempTaleInterface(deviceName, out monitorType);
                 m_nMonitorType = monitorType;
                 if (null == m_TempTaleInterface)
@@ -558,7 +536,7 @@ namespace Rennerex.TrayApp
                     case AbstractTemptale.State.RUNNING:
                     case AbstractTemptale.State.STOPPED:
                     case AbstractTemptale.State.SLEEPING:
-                    case AbstractTemptale.State.WAKE_UP_PENDING:
+                    case AbstractTemptale.State.STARTUPDELAY:
                     case AbstractTemptale.State.NEW:
                         deviceState = (int)deviceInfo.CommandByte;
                         break;
@@ -603,7 +581,7 @@ namespace Rennerex.TrayApp
                     stInterface.isRunning = testingMonitor.IsRunning;
                     return;
                 }
-                Model.RennerexInterfaceType monitorType = Model.RennerexInterfaceType.DefaultInterface;
+                Model.RennerexInterfaceType monitorType = Model.RennerexInterfaceType.UNKNOWN;
                 GetTempTaleInterface(deviceName, out monitorType);
                 m_nMonitorType = monitorType;
                 if (null == m_TempTaleInterface)
@@ -637,7 +615,7 @@ namespace Rennerex.TrayApp
                     case AbstractTemptale.State.RUNNING:
                     case AbstractTemptale.State.STOPPED:
                     case AbstractTemptale.State.SLEEPING:
-                    case AbstractTemptale.State.WAKE_UP_PENDING:
+                    case AbstractTemptale.State.STARTUPDELAY:
                     case AbstractTemptale.State.NEW:
                         stInterface.DeviceState = (int)deviceInfo.CommandByte;
                         break;

@@ -16,7 +16,7 @@ namespace Rennerex.Devices
         static CultureInfo xmlCulture = new CultureInfo("en-US", false);
         const string utf8Header = "<?xml version=\"1.0\" encoding=\"UTF-8\"?>";
 
-        static void EncryptFile(string sInputData, string sFullFilePath)
+        internal static void EncryptFile(string sInputData, string sFullFilePath)
         {
             using (FileStream fStream = new FileStream(sFullFilePath, FileMode.Create, FileAccess.Write))
             {
@@ -46,7 +46,7 @@ namespace Rennerex.Devices
             EncryptFile(sInputData, sFullFilePath);
         }
 
-        static string DecryptFile(FileStream fsRead, string sKey)
+        internal static string DecryptFile(FileStream fsRead, string sKey)
         {
             string fileContent = string.Empty;
             DESCryptoServiceProvider des = new DESCryptoServiceProvider();

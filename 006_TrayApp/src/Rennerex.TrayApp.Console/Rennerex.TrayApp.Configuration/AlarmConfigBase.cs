@@ -43,13 +43,13 @@ namespace Rennerex.TrayApp.Configuration
 
             if (isHighLow)
             {
-                if (alarmId == AbstractMultiAlarm.AlarmID.BG_2_ALARM)
+                if (alarmId == AbstractMultiAlarm.AlarmID.Alarm1)
                 {
-                    retAlarm = retAlarm = alarms.Find(alarm => alarm.Type == AlarmType.HighTemp || alarm.Type == AlarmType.DoubleOver);
+                    retAlarm = retAlarm = alarms.Find(alarm => alarm.Type == AlarmType.HighTempLimitSingle || alarm.Type == AlarmType.HighTempLimitCumulative);
                 }
-                else if (alarmId == AbstractMultiAlarm.AlarmID.BG_3_ALARM)
+                else if (alarmId == AbstractMultiAlarm.AlarmID.Alarm2)
                 {
-                    retAlarm = retAlarm = alarms.Find(alarm => alarm.Type == AlarmType.LowTemp || alarm.Type == AlarmType.ColdChain);
+                    retAlarm = retAlarm = alarms.Find(alarm => alarm.Type == AlarmType.LowTempLimitSingle || alarm.Type == AlarmType.LowTempLimitCumulative);
                 }
 
             }
@@ -69,12 +69,12 @@ namespace Rennerex.TrayApp.Configuration
                 deviceAlarm.TimeThreshold = tAlarm.TimeThreshold;
                 switch (tAlarm.Type)
                 {
-                    case AlarmType.HighTemp:
-                    case AlarmType.DoubleOver:
+                    case AlarmType.HighTempLimitSingle:
+                    case AlarmType.HighTempLimitCumulative:
                         deviceAlarm.HiSetpoint1 = tAlarm.Limit;
                         break;
-                    case AlarmType.LowTemp:
-                    case AlarmType.ColdChain:
+                    case AlarmType.LowTempLimitSingle:
+                    case AlarmType.LowTempLimitCumulative:
                         deviceAlarm.LoSetpoint1 = tAlarm.Limit;
                         break;
                 }
@@ -138,12 +138,12 @@ namespace Rennerex.TrayApp.Configuration
                 tAlarm.TimeThreshold = deviceAlarm.TimeThreshold;
                 switch (deviceAlarm.Type)
                 {
-                    case AbstractMultiAlarm.AlarmType.HighTemp:
-                    case AbstractMultiAlarm.AlarmType.DoubleOver:
+                    case AbstractMultiAlarm.AlarmType.HighTempLimitSingle:
+                    case AbstractMultiAlarm.AlarmType.HighTempLimitCumulative:
                         tAlarm.Limit = deviceAlarm.HiSetpoint1;
                         break;
-                    case AbstractMultiAlarm.AlarmType.LowTemp:
-                    case AbstractMultiAlarm.AlarmType.ColdChain:
+                    case AbstractMultiAlarm.AlarmType.LowTempLimitSingle:
+                    case AbstractMultiAlarm.AlarmType.LowTempLimitCumulative:
                         tAlarm.Limit = deviceAlarm.LoSetpoint1;
                         break;
                 }

@@ -17,17 +17,17 @@ namespace Rennerex.TrayApp.Configuration
             if (ttDevice != null)
             {
 
-                interfaceType = ttInterface.InterfaceType;
+                interfaceType = (RennerexInterfaceType)ttInterface.InterfaceType;
             }
 
             switch (interfaceType)
             {
-                case RennerexInterfaceType.USB_X_TT:
-                case RennerexInterfaceType.USB_TT_4_MA_DRIVE:
+                case RennerexInterfaceType.USB_TT4MA_SERIAL:
+                case RennerexInterfaceType.USB_TT4MA_DRIVE:
                     retConfig = new TT4MAUSB() { TTDevice = ttDevice };
                     break;
-                case RennerexInterfaceType.USB_TempTaleX:
-                case RennerexInterfaceType.USB_UltraTT_DRIVE:
+                case RennerexInterfaceType.USB_TTULTRA_SERIAL:
+                case RennerexInterfaceType.USB_TTULTRA_DRIVE:
                     retConfig = new TTUltraConfig() { TTDevice = ttDevice };
                     break;
             }

@@ -161,7 +161,7 @@ namespace Rennerex.TrayApp.Configuration
                             var ma = TTDevice as TT4MAEx;
                             for (uint ii = 1; ii <= 10; ii++)
                             {
-                                var item = new TT4MAEx.ShipmentTag("00000000-0000-0000-0000-000000000000", "00000000-0000-0000-0000-000000000000", "", "", TT4MAEx.FlexTagType.visible);
+                                var item = new TT4MAEx.ShipmentTag("00000000-0000-0000-0000-000000000000", "00000000-0000-0000-0000-000000000000", "", "", TT4MAEx.FlexTagType.Shipment);
                                 ma.SetShipmentTag(ii, item);
                             }
                             if (config.ShipmentTags.Count > 0)
@@ -172,7 +172,7 @@ namespace Rennerex.TrayApp.Configuration
                                     var item = config.ShipmentTags.Find(x => x.TagIndex == ii - 1);
                                     if (item != null)
                                     {
-                                        TT4MAEx.ShipmentTag? tag = new TT4MAEx.ShipmentTag(item.TagDefID, item.LOVPossibleValueID, item.Label, item.Value, item.TagType);
+                                        TT4MAEx.ShipmentTag? tag = new TT4MAEx.ShipmentTag(item.TagDefID, item.LOVPossibleValueID, item.Label, item.Value, (TT4MAEx.FlexTagType)item.TagType);
                                         ma.SetShipmentTag(ii, tag.Value);
                                         LOGGER.Info(string.Format("SetShipmentTag[{0}]  {1} : {2}", ii, item.Label, item.Value));
                                     }
@@ -205,7 +205,7 @@ namespace Rennerex.TrayApp.Configuration
                         {
                             if (!item.Value.TagDefID.Contains("000000000000"))
                             {
-                                ShipmentTag tag = new ShipmentTag(item.Value.TagDefID, item.Value.LOVPossibleValueID, item.Value.Label, item.Value.Value, item.Value.TagType, (int)ii - 1);
+                                ShipmentTag tag = new ShipmentTag(item.Value.TagDefID, item.Value.LOVPossibleValueID, item.Value.Label, item.Value.Value, (FlexTagType)item.Value.TagType, (int)ii - 1);
                                 tag.TripShipmentFields();
                                 config.ShipmentTags.Add(tag);
                                 LOGGER.Info(string.Format("  GetShipmentTag[{0}]  {1} : {2}", ii, item.Value.Label, item.Value.Value));

@@ -1,4 +1,5 @@
 using NLog;
+using Rennerex.TraditionalMonitorWrapper;
 using Rennerex.TrayApp.Interfaces;
 using Rennerex.TrayApp.Model;
 using System;

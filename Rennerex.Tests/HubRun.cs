@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Rennerex.Tests
+{
+    /// <summary>
+    /// The hub stand-in on a free port of 127.0.0.1, and the tray apps started against it, each in a mono process.
+    /// </summary>
+    internal sealed class HubRun : IDisposable
+    {
+        public static readonly string TrayAppDir = Metadata("TrayAppDir");
+        private static readonly string HubStandInExe = Metadata("HubStandIn");
+
+        private readonly List<Process> processes = new List<Process>();
+        private readonly BlockingCollection<string> hubLines = new BlockingCollection<string>();
+        private readonly Process hub;
+
+        public int Port { get; }
+
+        public HubRun()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            hub = Mono(HubStandInExe, Port.ToString(), hubLines);
+            WaitFor("listening");
+        }
+
+        private static string Metadata(string key)
+        {
+            return Path.GetFullPath(typeof(HubRun).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().Single(a => a.Key == key).Value);
+        }
+
+        public string Arguments(string groupId, bool attachPdf = false)
+        {
+            return $"trayapp:groupid={groupId};hubserverurl=http://127.0.0.1:{Port}/;baseurl=http://127.0.0.1:{Port}/;culture=en-US;attachpdf={attachPdf.ToString().ToLower()}";
+        }
+
+        /// <summary>
+        /// Starts an exe under mono; its standard output goes to <paramref name="output"/>, line by line.
+        /// </summary>
+        public Process Mono(string exe, string arguments, BlockingCollection<string> output = null)
+        {
+            var info = new ProcessStartInfo("mono", $"\"{exe}\" {arguments}")
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                WorkingDirectory = Path.GetDirectoryName(exe)
+            };
+            var process = new Process { StartInfo = info };
+            process.OutputDataReceived += (s, e) => { if (e.Data != null) output?.Add(e.Data); };
+            process.Start();
+            process.BeginOutputReadLine();
+            processes.Add(process);
+            return process;
+        }
+
+        public Process StartTrayApp(string groupId, string trayAppDir = null, bool attachPdf = false)
+        {
+            return Mono(Path.Combine(trayAppDir ?? TrayAppDir, "Rennerex.TrayApp.exe"), "\"" + Arguments(groupId, attachPdf) + "\"");
+        }
+
+        public void Send(string command)
+        {
+            hub.StandardInput.WriteLine(command);
+            hub.StandardInput.Flush();
+        }
+
+        /// <summary>
+        /// The next line of the stand-in that starts with <paramref name="prefix"/>; the lines before it are passed over.
+        /// </summary>
+        public string WaitFor(string prefix, int seconds = 60)
+        {
+            var until = DateTime.Now.AddSeconds(seconds);
+            string line;
+            while (hubLines.TryTake(out line, until - DateTime.Now > TimeSpan.Zero ? until - DateTime.Now : TimeSpan.Zero))
+            {
+                if (line.StartsWith(prefix))
+                    return line;
+            }
+            throw new TimeoutException($"The hub stand-in printed no line starting with '{prefix}'.");
+        }
+
+        /// <summary>
+        /// The hub goes away.
+        /// </summary>
+        public void StopHub()
+        {
+            hub.Kill();
+            hub.WaitForExit();
+        }
+
+        public void Dispose()
+        {
+            foreach (Process process in processes)
+            {
+                try
+                {
+                    if (!process.HasExited)
+                        process.Kill();
+                }
+                catch (InvalidOperationException)
+                {
+                }
+            }
+        }
+    }
+}
