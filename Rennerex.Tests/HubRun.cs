@@ -20,12 +20,19 @@ namespace Rennerex.Tests
     {
         public static readonly string TrayAppDir = Metadata("TrayAppDir");
         private static readonly string HubStandInExe = Metadata("HubStandIn");
+        private static readonly string Loggers = Metadata("Loggers");
 
         private readonly List<Process> processes = new List<Process>();
+        private readonly List<string> folders = new List<string>();
         private readonly BlockingCollection<string> hubLines = new BlockingCollection<string>();
         private readonly Process hub;
 
         public int Port { get; }
+
+        /// <summary>
+        /// The folder where the Monitor Service stand-in keeps the uploads.
+        /// </summary>
+        public string Store { get; }
 
         public HubRun()
         {
@@ -33,13 +40,37 @@ namespace Rennerex.Tests
             probe.Start();
             Port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            hub = Mono(HubStandInExe, Port.ToString(), hubLines);
+            Store = Path.Combine(Path.GetTempPath(), "monitorservice-" + Path.GetRandomFileName());
+            folders.Add(Store);
+            hub = Mono(HubStandInExe, Port + " " + Store, hubLines);
             WaitFor("listening");
         }
 
         private static string Metadata(string key)
         {
             return Path.GetFullPath(typeof(HubRun).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().Single(a => a.Key == key).Value);
+        }
+
+        /// <summary>
+        /// Starts a copy of the tray app with the setting ForTesting = true, and the logger stand-in's Monitor.xml and files beside it.
+        /// </summary>
+        public string StartForTestingTrayApp(bool attachPdf)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "trayapp-" + Path.GetRandomFileName());
+            folders.Add(dir);
+            foreach (string source in new[] { TrayAppDir, Loggers })
+            {
+                foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+                {
+                    string target = Path.Combine(dir, file.Substring(source.Length).TrimStart('/'));
+                    Directory.CreateDirectory(Path.GetDirectoryName(target));
+                    File.Copy(file, target);
+                }
+            }
+            string config = Path.Combine(dir, "Rennerex.TrayApp.exe.config");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("key=\"ForTesting\" value=\"false\"", "key=\"ForTesting\" value=\"true\""));
+            StartTrayApp("G1", dir, attachPdf);
+            return dir;
         }
 
         public string Arguments(string groupId, bool attachPdf = false)
@@ -115,6 +146,8 @@ namespace Rennerex.Tests
                 {
                 }
             }
+            foreach (string folder in folders.Where(Directory.Exists))
+                Directory.Delete(folder, true);
         }
     }
 }

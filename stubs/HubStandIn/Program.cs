@@ -6,8 +6,11 @@
 // - it sends the hub commands typed on its standard input, one a line, to the connected tray apps:
 //   GetInterfaces | DownloadMonitor <deviceId> <interfaceType> <accessToken> | GetConfig <deviceId> |
 //   WriteConfig <deviceId> <json> | TryBasicConfigure <deviceId> <json> | SetCulture <name> | ExitTrayApp
+// - it takes the uploads of the Monitor Service, POST /Monitor_v1/api/MonitorData/DownloadBinary with a bearer token
+//   (multipart: timezone, one or two MonitorName files), keeps each file under <store>/<download id>/, prints what it
+//   stored and answers the download id, made from the uploaded monitor file; without a bearer token it answers 401.
 //
-// Usage: HubStandIn.exe <port>
+// Usage: HubStandIn.exe <port> [<store folder>]
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -15,7 +18,9 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Web;
@@ -29,6 +34,7 @@ namespace HubStandIn
         private const string HUB = "RennerexHub";
         private static readonly ConcurrentDictionary<string, Connection> connections = new ConcurrentDictionary<string, Connection>();
         private static readonly object consoleLock = new object();
+        private static string store;
 
         private class Connection
         {
@@ -43,6 +49,7 @@ namespace HubStandIn
         public static void Main(string[] args)
         {
             int port = int.Parse(args[0]);
+            store = args.Length > 1 ? args[1] : Path.Combine(Path.GetTempPath(), "MonitorService");
             var listener = new HttpListener();
             listener.Prefixes.Add($"http://127.0.0.1:{port}/");
             listener.Start();
@@ -115,6 +122,8 @@ namespace HubStandIn
                 string path = context.Request.Url.AbsolutePath.TrimEnd('/');
                 if (path.StartsWith("/signalr/", StringComparison.OrdinalIgnoreCase))
                     HandleSignalR(context, path.Substring("/signalr/".Length).ToLowerInvariant());
+                else if (path.Equals("/Monitor_v1/api/MonitorData/DownloadBinary", StringComparison.OrdinalIgnoreCase) && context.Request.HttpMethod == "POST")
+                    HandleDownloadBinary(context);
                 else
                     Reply(context, 404, "text/plain", "not found");
             }
@@ -139,6 +148,95 @@ namespace HubStandIn
         {
             Reply(context, 200, "application/json; charset=UTF-8", json.ToString(Formatting.None));
         }
+
+        #region Monitor Service
+
+        private static void HandleDownloadBinary(HttpListenerContext context)
+        {
+            string authorization = context.Request.Headers["Authorization"] ?? "";
+            if (!authorization.StartsWith("Bearer ") || authorization.Substring(7).Trim().Length == 0)
+            {
+                Print("DownloadBinary refused: no bearer token");
+                Reply(context, 401, "text/plain", "a bearer token is required");
+                return;
+            }
+
+            byte[] body;
+            using (var ms = new MemoryStream())
+            {
+                context.Request.InputStream.CopyTo(ms);
+                body = ms.ToArray();
+            }
+            string boundary = Regex.Match(context.Request.ContentType ?? "", "boundary=\"?([^\";]+)").Groups[1].Value;
+            var files = new List<Tuple<string, byte[]>>();
+            foreach (var part in MultipartParts(body, boundary))
+            {
+                string name = Regex.Match(part.Item1, "name=\"?([^\";\r\n]+)").Groups[1].Value;
+                string fileName = Regex.Match(part.Item1, "filename=\"?([^\";\r\n]+)").Groups[1].Value;
+                if (name == "timezone")
+                    Print("DownloadBinary timezone " + Encoding.UTF8.GetString(part.Item2));
+                else if (name == "MonitorName" && fileName.Length > 0)
+                    files.Add(Tuple.Create(Path.GetFileName(fileName.Replace('\\', '/')), part.Item2));
+            }
+            if (files.Count == 0)
+            {
+                Reply(context, 400, "text/plain", "no MonitorName file");
+                return;
+            }
+
+            string downloadId;
+            using (var sha = SHA1.Create())
+                downloadId = BitConverter.ToString(sha.ComputeHash(files[0].Item2), 0, 8).Replace("-", "");
+            string folder = Path.Combine(store, downloadId);
+            Directory.CreateDirectory(folder);
+            foreach (var file in files)
+            {
+                string target = Path.Combine(folder, file.Item1);
+                File.WriteAllBytes(target, file.Item2);
+                Print($"DownloadBinary stored {target} ({file.Item2.Length} bytes)");
+            }
+            Reply(context, 200, "text/plain", downloadId);
+        }
+
+        /// <summary>
+        /// The parts of a multipart body: each part's headers, then its content.
+        /// </summary>
+        private static IEnumerable<Tuple<string, byte[]>> MultipartParts(byte[] body, string boundary)
+        {
+            byte[] delimiter = Encoding.ASCII.GetBytes("--" + boundary);
+            int start = IndexOf(body, delimiter, 0);
+            while (start >= 0)
+            {
+                start += delimiter.Length;
+                int next = IndexOf(body, delimiter, start);
+                if (next < 0)
+                    yield break;
+                int headersEnd = IndexOf(body, Encoding.ASCII.GetBytes("\r\n\r\n"), start);
+                if (headersEnd > 0 && headersEnd < next)
+                {
+                    string headers = Encoding.UTF8.GetString(body, start, headersEnd - start);
+                    int contentStart = headersEnd + 4;
+                    int contentEnd = next - 2; // the CRLF before the delimiter
+                    yield return Tuple.Create(headers, body.Skip(contentStart).Take(contentEnd - contentStart).ToArray());
+                }
+                start = next;
+            }
+        }
+
+        private static int IndexOf(byte[] data, byte[] pattern, int from)
+        {
+            for (int i = from; i <= data.Length - pattern.Length; i++)
+            {
+                int j = 0;
+                while (j < pattern.Length && data[i + j] == pattern[j])
+                    j++;
+                if (j == pattern.Length)
+                    return i;
+            }
+            return -1;
+        }
+
+        #endregion
 
         #region SignalR
 

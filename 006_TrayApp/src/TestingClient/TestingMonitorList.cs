@@ -12,7 +12,7 @@ namespace Rennerex.TrayApp
     {
         private static Logger LOGGER = LogManager.GetCurrentClassLogger();
         private static List<RennerexMonitor> _monitors;
-        static readonly string MONITOR_FILE = @"\Monitor.xml";
+        static readonly string MONITOR_FILE = @"Monitor.xml";
 
         public static List<RennerexMonitor> Monitors
         {
