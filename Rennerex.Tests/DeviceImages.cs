@@ -33,6 +33,46 @@ namespace Rennerex.Tests
         }
 
         /// <summary>
+        /// A logger of each family that TemptaleInterface.GuessConnectedDevice creates from bytes, downloaded from an image
+        /// with serial 7001, trip 42, 3 resets, an interval of 600 s and the points (a TT4Plus: the points of both sensors, in turn).
+        /// </summary>
+        public static AbstractTemptale Downloaded(string family, float[] points)
+        {
+            AbstractTemptale device = (AbstractTemptale)Activator.CreateInstance(typeof(TT4).Assembly.GetType("Rennerex.Devices." + family));
+            if (device is TTMini)
+            {
+                var page = new byte[271];
+                Put(page, 6, 7001, 4);
+                Put(page, 18, 42, 4);
+                page[30] = 3;
+                Put(page, 33, (ulong)(points.Length * 12 + 7) / 8, 2);
+                page[35] = (byte)AbstractTemptale.State.STOPPED;
+                Put(page, 38, 600, 2);
+                Put(page, 42, Utilities.DateTimeToSeconds(Start), 4);
+                device.SetConfiguration(page);
+                var data = new byte[(points.Length * 12 + 7) / 8];
+                for (int i = 0; i < points.Length; i++)
+                {
+                    int raw = Reading(points[i]), at = i / 2 * 3;
+                    if (i % 2 == 0) { data[at] = (byte)raw; data[at + 1] |= (byte)(raw >> 8); }
+                    else { data[at + 1] |= (byte)(raw << 4); data[at + 2] = (byte)(raw >> 4); }
+                }
+                device.DownloadAll(data);
+            }
+            else if (device is AbstractMultiAlarm)
+            {
+                device.DownloadAll(new MultiAlarm((AbstractMultiAlarm)device, 7001, 42, 600, 3, AbstractTemptale.State.STOPPED, points).Bytes);
+            }
+            else
+            {
+                byte[] image = TT4(7001, 42, 600, points);
+                Put(image, 32 + 8, 3, 2);
+                device.DownloadAll(image);
+            }
+            return device;
+        }
+
+        /// <summary>
         /// A TT4: 32 status bytes, 2 rennerex config pages, 3 user config pages, 3 user info pages, then the points.
         /// </summary>
         public static byte[] TT4(uint serial, uint trip, uint interval, params float[] points)
@@ -51,10 +91,11 @@ namespace Rennerex.Tests
         }
 
         /// <summary>
-        /// A multi-alarm logger (TT4MA, TT4MAEx, TTUltra): 32 status bytes, 61 bytes of monitor information, (Ex: 32 bytes of
+        /// A multi-alarm logger: 32 status bytes, 61 bytes of monitor information, (TT4MAEx, TTUltra, VaxAlertMA: 32 bytes of
         /// multi-alarm status), the config pages (rennerex 2, user 3, user info 4 or 8 (TTUltra), alarm 3, password 1,
-        /// programmer 1, certificate 10), then the points. TT4MAEx.DownloadAll passes over the 10 pages that follow the
-        /// first 24 config pages, and reads the rest of the config pages and the 50 label pages after them.
+        /// programmer 1, certificate 10; TTGeo: 3 geo pages), then the points. TT4MAEx.DownloadAll passes over the 10 pages
+        /// that follow the first 24 config pages and reads the rest and the 50 label pages after them; VaxAlertMA passes over
+        /// 6 pages, reads its 4 alarm event pages, and passes over 50 pages before the points.
         /// </summary>
         public sealed class MultiAlarm
         {
@@ -62,14 +103,15 @@ namespace Rennerex.Tests
             private readonly int pages;
 
             private readonly int alarms;
+            private readonly int data;
 
             public MultiAlarm(AbstractMultiAlarm device, uint serial, uint trip, uint interval, ushort resets, AbstractTemptale.State state, params float[] points)
             {
-                bool ex = device is TT4MAEx;
+                bool ex = device is TT4MAEx || device is VaxAlertMA;
                 int userInfoPages = device is TTUltra ? 8 : 4;
                 pages = ex ? 125 : 93;
                 alarms = pages + 32 * (5 + userInfoPages);
-                int data = ex ? 893 + 320 + 32 * (userInfoPages - 4) + 50 * 32 : pages + 24 * 32;
+                data = device is TTUltra ? 2941 : ex ? 2813 : device is TTGeo ? 957 : 861;
                 Bytes = new byte[data + 2 * points.Length];
                 Put(Bytes, pages + 0, ex ? 6UL : 5UL, 2); // product id
                 Put(Bytes, pages + 4, serial, 4);
@@ -97,11 +139,11 @@ namespace Rennerex.Tests
             }
 
             /// <summary>
-            /// Sets a byte of a user config page.
+            /// Sets flags of a point (0-based): 0x8000 marked, 0x4000 disconnected.
             /// </summary>
-            public MultiAlarm User(int page, int offset, byte value)
+            public MultiAlarm Flag(int point, int flags)
             {
-                Bytes[pages + 64 + 32 * page + offset] = value;
+                Bytes[data + 2 * point + 1] |= (byte)(flags >> 8);
                 return this;
             }
         }

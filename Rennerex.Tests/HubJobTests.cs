@@ -24,6 +24,23 @@ namespace Rennerex.Tests
         }
 
         [Fact]
+        public void WithoutForTestingNoLoggerIsDetectedOnThisMachine()
+        {
+            using (var run = new HubRun())
+            {
+                run.StartTrayApp("G1");
+                run.WaitFor("connected");
+
+                // WMI and SetupAPI find nothing here: the list is empty after the retries
+                run.Send("GetInterfaces");
+                Assert.Equal("SetInterfaces []", run.WaitFor("SetInterfaces"));
+
+                run.Send("GetConfig COM9");
+                Assert.Equal("RequestFailed \"SIGNALR_ERROR_100\"", run.WaitFor("RequestFailed"));
+            }
+        }
+
+        [Fact]
         public void GetInterfacesListsTheLoggersOfMonitorXml()
         {
             string trayDir;

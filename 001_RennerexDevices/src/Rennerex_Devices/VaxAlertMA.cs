@@ -358,7 +358,7 @@ namespace Rennerex.Devices
 				XElement ae = new XElement("VaxAlarmEvent",
 								new XAttribute("EventNumber", i + 1),
 								new XAttribute("EventType", Convert.ToInt16(alarmEvent.Value.AlarmType)),
-								new XAttribute("EventElapsedTime", alarmEvent.Value.ElapsedTime),
+								new XAttribute("EventElapsedTime", string.Format("{0}D:{1}H:{2}M", alarmEvent.Value.ElapsedTime / 86400, alarmEvent.Value.ElapsedTime % 86400 / 3600, alarmEvent.Value.ElapsedTime % 3600 / 60)),
 								new XAttribute("EventTemperature", alarmEvent.Value.TrippedTemperature),
 								new XAttribute("EventRTCTime", alarmEvent.Value.EventTime));
 				alarmEvents.Add(ae);

@@ -91,7 +91,7 @@ namespace Rennerex.Devices
             var markedPoints = new HashSet<uint>();
             xsensor.Element("MarkPoints").Descendants().ToList().ForEach(elem => markedPoints.Add(Convert.ToUInt32(elem.Attribute("V").Value, xmlCulture)));
 
-            uint index = 0;
+            uint index = 1;
             foreach (var xdata in xsensor.Element("DownloadData").Descendants("D"))
             {
                 AddDataPoint(xdata.Attribute("V").Value, xmlCulture, markedPoints.Contains(index), startTime, startUpDelay, measInterval);

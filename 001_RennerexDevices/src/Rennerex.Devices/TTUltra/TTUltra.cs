@@ -211,7 +211,7 @@ namespace Rennerex.Devices
             base.PopulateFromTtv(xdoc, xmlCulture);
 
             disconnectedPoints.Clear();
-            e = xdoc.Element("MonitorData").Element("Monitor").Element("Sensors").Element("Sensor").Element("DisconnectPoints");
+            e = xdoc.Element("MonitorData").Element("Monitor").Element("Sensors").Element("Sensor").Element("DisconnectedPoints");
             if (e != null)
             {
                 foreach (XElement x in e.Descendants())

@@ -22,6 +22,10 @@ namespace Rennerex.TrayApp.Configuration
 
         public abstract void PopulateShipmentDetails(BasicConfig config);
 
+        public virtual void GetMoitorCertification(BasicConfig config)
+        {
+        }
+
         public ConfigStatus UpdateConfigData()
         {
             return new ConfigStatus() { IsSuccessful = false, StatusMessage = "Not Confiugred" };

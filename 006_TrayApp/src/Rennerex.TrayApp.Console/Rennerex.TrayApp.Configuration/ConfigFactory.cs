@@ -30,6 +30,10 @@ namespace Rennerex.TrayApp.Configuration
                 case RennerexInterfaceType.USB_TTULTRA_DRIVE:
                     retConfig = new TTUltraConfig() { TTDevice = ttDevice };
                     break;
+                case RennerexInterfaceType.USB_TTDIRECT_SERIAL:
+                case RennerexInterfaceType.USB_TTDIRECT_DRIVE:
+                    retConfig = new TTDirectConfig() { TTDevice = ttDevice };
+                    break;
             }
 
             if (retConfig == null)

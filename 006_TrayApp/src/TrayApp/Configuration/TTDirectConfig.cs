@@ -58,7 +58,7 @@ namespace Rennerex.TrayApp.Configuration
                 // General Settings
                 config.MeasIntervalSec = (int)TTDevice.MeasurementInterval;
                 config.Point1Recorded = TTDevice.FirstDataPointTime.ToString("MM/dd/yy HH:mm:ss");
-                config.OrigNotes = new System.Text.ASCIIEncoding().GetString(TTDevice.UserInformation).Replace("\0", string.Empty);
+                config.OrigNotes = new System.Text.ASCIIEncoding().GetString((byte[])TTDevice.UserInformation).Replace("\0", string.Empty);
 
                 // Advance Settings
                 config.IsStartKeyDelayEnabled = TTDevice.StartButtonDelay;
@@ -93,6 +93,44 @@ namespace Rennerex.TrayApp.Configuration
             }
         }
 
+        /// <summary>
+        /// TTDirect holds a high and a low alarm only: the two-alarm mode.
+        /// </summary>
+        public override void PopulateAlarms(BasicConfig config)
+        {
+            config.IsTwoAlarmMode = true;
+            AlarmConfigBase.PopulateAlarms(TTDevice, config);
+        }
+
+        public override void PopulateConfig(BasicConfig config)
+        {
+            TTDevice.TripNumber = config.TripNumber;
+            TTDevice.UserInformation = new System.Text.ASCIIEncoding().GetBytes(config.OrigNotes);
+            if (TTDevice.CustomerResets > 0)
+            {
+                TTDevice.MeasurementInterval = (uint)config.MeasIntervalSec;
+                TTDevice.StartButtonDelay = config.IsStartKeyDelayEnabled;
+                TTDevice.StartUpDelay = (uint)config.StartDelay;
+                TTDevice.StopButtonDelay = config.IsStopKeyDelayEnabled;
+                TTDevice.LcdAlarmNotification = config.IsLcdAlarmEnabled;
+            }
+        }
+
+        /// <summary>
+        /// TTDirect has no shipment tags.
+        /// </summary>
+        public override void GetShipmentDetails(BasicConfig config)
+        {
+        }
+
+        /// <summary>
+        /// TTDirect has no shipment tags to write.
+        /// </summary>
+        public override void PopulateShipmentDetails(BasicConfig config)
+        {
+            throw new Exception(string.Format("Configuration is not supported for Shipment Tags on : {0}", TTDevice.MonitorType));
+        }
+
         public override void GetMoitorCertification(Model.Configuration.BasicConfig config)
         {
             CultureInfo culture = new CultureInfo("en-US", false);
@@ -105,7 +143,7 @@ namespace Rennerex.TrayApp.Configuration
                 }
 
                 config.MonitorCertification.Enabled = true;
-                CertificateData certificate = ttDirect.Certificate.GetCertificateData(SensorIndex.one);
+                CertificateData certificate = ttDirect.Certificate.GetCertificateData(SensorIndex.Sensor1);
                 if (certificate != null)
                 {
                     DateTime dt;

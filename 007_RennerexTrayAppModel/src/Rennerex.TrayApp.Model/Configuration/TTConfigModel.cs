@@ -43,6 +43,8 @@ namespace Rennerex.TrayApp.Model.Configuration
         public bool IsShipmentTagsEnabled { get; set; }
         public List<ShipmentTag> ShipmentTags { get; set; }
 
+        public MonitorCertification MonitorCertification { get; set; }
+
         public bool IsHighLowAlarmEnabled { get; set; }
         public bool IsMultiAlarmEnabled { get; set; }
         public bool IsTimeZoneShiftEnable { get; set; }
