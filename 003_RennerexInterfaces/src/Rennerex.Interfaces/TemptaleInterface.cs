@@ -1621,7 +1621,10 @@ namespace Rennerex.Interfaces
                     var protocol = protocolProvider.GetProtocol(typeof(IReadConfigureProtocol)) as IReadConfigureProtocol;
                     if (protocol != null)
                     {
-                        return protocol.ReadConfigure(this, device);
+                        Status readStatus = protocol.ReadConfigure(this, device);
+                        if (readStatus == Status.Success)
+                            this.attachedDevice = device;
+                        return readStatus;
                     }
                     return Status.OperationNotSupported;
                 }

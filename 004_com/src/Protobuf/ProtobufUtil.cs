@@ -25,7 +25,7 @@ namespace Rennerex.Protobuf {
                 stream.Write(bytes, 0, bytes.Length);
                 stream.Position = 0;
 
-                return typeof(ProtoBuf.Serializer).GetMethod("Deserialize")
+                return typeof(ProtoBuf.Serializer).GetMethod("Deserialize", new Type[] { typeof(Stream) })
                     .MakeGenericMethod(new Type[] {t })
                     .Invoke(null, new object[] { stream });
             }
