@@ -24,11 +24,7 @@ namespace Rennerex.Devices
             RUNNING = 0x02,
             SLEEPING = 0x04,
             STARTUPDELAY = 0x08,
-            NEW = 0x10,
-            // A status byte that holds no state of this list: the device code falls back to it as Temptale falls back to UNKNOWN
-            NOTSTARTED = UNKNOWN,
-            // Written into a device's config page for a configuration: programmed, waiting to be started
-            INITIALIZED = SLEEPING
+            NEW = 0x10
         };
 
         #endregion

@@ -207,7 +207,7 @@ namespace Rennerex.Devices
             Array.Copy(zeros, 0, rennerexConfigPage, 54, 4);
             rennerexConfigPage[58] &= 0xFE; // clear flag to reset start time info
             rennerexConfigPage[58] &= 0xFB; // clear flag to reset stop time info
-            rennerexConfigPage[35] = (byte)State.INITIALIZED; // set to INITIALIZED mode
+            rennerexConfigPage[35] = (byte)State.SLEEPING; // set to INITIALIZED mode
         }
 
         internal void SetStatus(byte[] status)

@@ -991,7 +991,7 @@ namespace Rennerex.Devices
         EepromSize = (Enum.IsDefined(typeof(EepromSize), (int)response[12])) ?
           (EepromSize)response[12] : EepromSize.UNKNOWN,
         CommandByte = (Enum.IsDefined(typeof(State), (response[13] & 0x1F))) ?
-          (State)(response[13] & 0x1F) : State.NOTSTARTED,
+          (State)(response[13] & 0x1F) : State.UNKNOWN,
         CustomerResets = (ushort)((response[15] << 8) | response[14]),
         MeasurementInterval = (UInt32)(response[18] << 16 | response[17] << 8 | response[16]),
         StartUpDelay = (UInt32)(response[21] << 16 | response[20] << 8 | response[19]),
@@ -1025,7 +1025,7 @@ namespace Rennerex.Devices
         CurrentTime = Utilities.SecondsToDateTime(timeInSec),
         LastTemperature = Utilities.BytesToSetpoint(status[13], status[12]),
         CommandByte = (Enum.IsDefined(typeof(State), (status[14] & 0x1F))) ?
-          (State)(status[14] & 0x1F) : State.NOTSTARTED,
+          (State)(status[14] & 0x1F) : State.UNKNOWN,
         AlarmStatus = status[15],
         NumberOfDataPoints = (ushort)(status[16] | status[17] << 8),
       };
