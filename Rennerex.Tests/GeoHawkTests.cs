@@ -140,6 +140,9 @@ namespace Rennerex.Tests
             Assert.Equal(AbstractTemptale.State.STOPPED, device.CommandByte);
             Assert.Equal(new[] { 40.0f, 41.0f, 42.0f }, device.PrimarySensorData.GetDataPoints().Select(p => p.Data));
             Assert.Equal(DeviceImages.Start.AddMinutes(10), device.PrimarySensorData.GetDataPoints().Last().Time);
+            // the download file's document
+            var ttv = System.Xml.Linq.XDocument.Parse(DataConverter.AbstractTemptaleToOldXml(device)).Root.Element("Monitor");
+            Assert.Equal(new[] { "40.0", "41.0", "42.0" }, ttv.Element("Sensors").Element("Sensor").Element("DownloadData").Elements("D").Select(d => (string)d.Attribute("V")));
         }
 
         [Fact]

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using System.Xml.Linq;
 
 namespace Rennerex.Devices
@@ -194,28 +193,6 @@ namespace Rennerex.Devices
             }
         }
 
-        protected override XDocument GetXDocument(CultureInfo xmlCulture)
-        {
-            XDocument xdoc = base.GetXDocument(xmlCulture);
-            xdoc.Element("Data").Element("Configuration").Element("RennerexConfiguration").Add(
-                new XElement("IMEI", IMEI),
-                new XElement("FirmwareVersionString", FirmwareVersionString),
-                new XElement("HardwareVersionString", HardwareVersionString),
-                new XElement("RadioProfile", RadioProfile));
-            return xdoc;
-        }
-
-        internal override void PopulateFromXml(XDocument xdoc, CultureInfo xmlCulture)
-        {
-            base.PopulateFromXml(xdoc, xmlCulture);
-            numberOfDataPoints = Convert.ToUInt16(xdoc.Root.Element("NumberOfDataPoints").Value, xmlCulture);
-            XElement e = xdoc.Element("Data").Element("Configuration").Element("RennerexConfiguration");
-            IMEI = e.Element("IMEI").Value;
-            FirmwareVersionString = e.Element("FirmwareVersionString").Value;
-            HardwareVersionString = e.Element("HardwareVersionString").Value;
-            RadioProfile = e.Element("RadioProfile").Value;
-        }
-
         protected override XDocument CreateTtxTtv(CultureInfo xmlCulture)
         {
             XDocument doc = base.CreateTtxTtv(xmlCulture);
@@ -234,18 +211,6 @@ namespace Rennerex.Devices
                         PrimarySensorData.GetTtxTtvDataPoints(),
                         PrimarySensorData.GetTtxTtvMarkedPoints())));
             return doc;
-        }
-
-        internal override void PopulateFromTtx(XDocument xdoc, CultureInfo xmlCulture)
-        {
-            base.PopulateFromTtx(xdoc, xmlCulture);
-            numberOfDataPoints = (ushort)PrimarySensorData.GetDataPoints().Count;
-        }
-
-        internal override void PopulateFromTtv(XDocument xdoc, CultureInfo xmlCulture)
-        {
-            base.PopulateFromTtv(xdoc, xmlCulture);
-            numberOfDataPoints = (ushort)PrimarySensorData.GetDataPoints().Count;
         }
 
         #endregion
