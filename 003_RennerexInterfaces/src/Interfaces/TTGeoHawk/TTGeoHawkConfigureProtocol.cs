@@ -71,12 +71,13 @@ namespace Rennerex.Interfaces.Modular.TTGeoHawk
                 var ttGeo = monitorData as TT.TTGeoHawk;
                 var modesPath = Path.Combine(pnp.DataDrive, MODES_SUBDIRECTORY);
 
-                TTGeoHawkConfigurationInterpreter.Instance.ReadDataFromProtobufs(ttGeo, ReadModes(modesPath), ttGeo.RadioProfile);
+                var modes = ReadModes(modesPath);
+                TTGeoHawkConfigurationInterpreter.Instance.ReadDataFromProtobufs(ttGeo, modes, ttGeo.RadioProfile);
                 using (var s = File.OpenRead(Path.Combine(modesPath, OTHER_DATA_FILE)))
                 {
                     TTGeoHawkOtherData.Deserialize(s).ApplyValues(ttGeo);
                 }
-                ttGeo.SerialNumber = GetSerialNumberFromDevice(pnp);
+                ttGeo.SerialNumber = GetSerialNumber(modes.Values);
 
                 logger.Debug($"Completed ReadConfigure [{inf.InterfacePnP}]");
                 return TemptaleInterface.Status.Success;
@@ -103,8 +104,16 @@ namespace Rennerex.Interfaces.Modular.TTGeoHawk
         /// </summary>
         public static string GetSerialNumberFromDevice(TTGeoHawkPnPInterface pnp)
         {
+            return GetSerialNumber(ReadModes(Path.Combine(pnp.DataDrive, MODES_SUBDIRECTORY)).Values);
+        }
+
+        /// <summary>
+        /// The serial number that the configurations of the mode messages hold, the last one that names it.
+        /// </summary>
+        private static string GetSerialNumber(IEnumerable<ProtobufMessage> modes)
+        {
             var configuration = new GreylockConfiguration();
-            foreach (var message in ReadModes(Path.Combine(pnp.DataDrive, MODES_SUBDIRECTORY)).Values)
+            foreach (var message in modes)
             {
                 foreach (var compiled in message.device.greylock[0].server.mode[0].config.configuration)
                 {
