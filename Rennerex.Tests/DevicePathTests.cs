@@ -86,11 +86,23 @@ namespace Rennerex.Tests
         public void ConfigureATTDirectWritesTheHighAndTheLowAlarm()
         {
             var device = (TTDirect)MultiAlarm(new TTDirect());
+            device.ShippingInformationEnable = true;
+            AbstractConfig writer = ConfigFactory.GetDeviceConfig(device, Interface(RennerexInterfaceType.USB_TTDIRECT_SERIAL));
             var config = new BasicConfig();
+            writer.GetConfig(config);
+            writer.GetAlarms(config);
+            Assert.True(config.IsShipmentTagsEnabled);
+            config.TripNumber = 43;
+            config.Alarms.Clear();
             config.Alarms.Add(new TTAlarm(true, false, AlarmType.LowTempLimitCumulative, threshold: 300) { Limit = 32.0f });
             config.Alarms.Add(new TTAlarm(true, false, AlarmType.HighTempLimitSingle, threshold: 120) { Limit = 50.0f });
 
-            ConfigFactory.GetDeviceConfig(device, Interface(RennerexInterfaceType.USB_TTDIRECT_SERIAL)).PopulateAlarms(config);
+            // the calls of MonitorManager.TryConfigureMonitor
+            writer.PopulateAlarms(config);
+            writer.PopulateConfig(config);
+            writer.PopulateShipmentDetails(config);
+
+            Assert.Equal(43u, device.TripNumber);
 
             var high = device.GetAlarm(AbstractMultiAlarm.AlarmID.Alarm1).Value;
             var low = device.GetAlarm(AbstractMultiAlarm.AlarmID.Alarm2).Value;

@@ -461,12 +461,16 @@ namespace Rennerex.TrayApp
                 if (tempTaleInterface.ID == deviceName)
                 {
                     if (tempTaleInterface.InterfaceType == RennerexInterfaceType.SERIAL_INTERFACE_PLUS ||
+                        tempTaleInterface.InterfaceType == RennerexInterfaceType.SERIAL_FIXTURE ||
                         tempTaleInterface.InterfaceType == RennerexInterfaceType.USB_INTERFACE_PLUS ||
                         tempTaleInterface.InterfaceType == RennerexInterfaceType.USB_RENNEREX_RF_CABLE ||
                         tempTaleInterface.InterfaceType == RennerexInterfaceType.USB_TT4 ||
                         tempTaleInterface.InterfaceType == RennerexInterfaceType.USB_TT4MA_SERIAL ||
                         tempTaleInterface.InterfaceType == RennerexInterfaceType.USB_TTDIRECT_SERIAL ||
                         tempTaleInterface.InterfaceType == RennerexInterfaceType.USB_TTULTRA_SERIAL ||
+                        tempTaleInterface.InterfaceType == RennerexInterfaceType.USB_VAXALERT_SERIAL ||
+                        tempTaleInterface.InterfaceType == RennerexInterfaceType.USB_TTGEO_SERIAL ||
+                        tempTaleInterface.InterfaceType == RennerexInterfaceType.USB_TT_MINI_CABLE ||
                         tempTaleInterface.InterfaceType == RennerexInterfaceType.TT_MINI)
                     {
                         m_TempTaleInterface = tempTaleInterface;

@@ -128,7 +128,7 @@ namespace Rennerex.TrayApp.Configuration
         /// </summary>
         public override void PopulateShipmentDetails(BasicConfig config)
         {
-            throw new Exception(string.Format("Configuration is not supported for Shipment Tags on : {0}", TTDevice.MonitorType));
+            LOGGER.Info("Skipped setting Shipment Details, as the monitor doesn't support shipment tags");
         }
 
         public override void GetMoitorCertification(Model.Configuration.BasicConfig config)
