@@ -366,6 +366,7 @@ namespace Rennerex.Devices
         /// <param name="xmlCulture">The XML culture.</param>
         protected virtual XDocument CreateTtxTtv(CultureInfo xmlCulture)
         {
+            ttxCulture = xmlCulture;
             string userInfo = string.Empty;
             userInfo = Utilities.BytesToString(UserInformation.ToArray(), 0, UserInformation.Count(), Utilities.UserInfoEncodingToEncoding(this.UserInfoCharacterSet));
             if (userInfo.Length > 0)
@@ -394,10 +395,12 @@ namespace Rennerex.Devices
             return xdoc;
         }
 
+        protected CultureInfo ttxCulture;
+
         internal string DateTimeConvertToDesc(DateTime val)
         {
-            string format = DateTimeFormatInfo.CurrentInfo.ShortDatePattern + " HH:mm:ss";
-            return val.ToString(format, DateTimeFormatInfo.InvariantInfo);
+            string format = ((ttxCulture != null) ? ttxCulture.DateTimeFormat : DateTimeFormatInfo.CurrentInfo).ShortDatePattern + " HH:mm:ss";
+            return val.ToString(format, (ttxCulture != null) ? (IFormatProvider)ttxCulture : DateTimeFormatInfo.InvariantInfo);
         }
         #region Properties
 

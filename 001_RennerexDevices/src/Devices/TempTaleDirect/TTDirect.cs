@@ -25,6 +25,7 @@ namespace Rennerex.Devices
 
         protected override XDocument CreateTtxTtv(CultureInfo xmlCulture)
         {
+            ttxCulture = xmlCulture;
             String configNotes = String.Empty;
             switch (UserInfoCharacterSet)
             {
