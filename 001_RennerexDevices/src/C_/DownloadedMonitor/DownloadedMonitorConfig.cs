@@ -118,7 +118,7 @@ namespace Rennerex.Devices
         public Nullable<Boolean> InNetwork { get; set; }
         public Nullable<Decimal> DegFahrenheit { 
             get {
-                return Converter.DigitalValueToFahrenheit((Int32)DigitalValue);
+                return DigitalValue.HasValue ? Converter.DigitalValueToFahrenheit((Int32)DigitalValue) : (Nullable<Decimal>)null;
             }
             set {
                 DigitalValue = Converter.FahrenheitToDigitalValue((Decimal)value);
@@ -127,7 +127,7 @@ namespace Rennerex.Devices
         public Nullable<Decimal> DegCelsius {
             get
             {
-                return Converter.DigitalValueToCelsius((Int32)DigitalValue);
+                return DigitalValue.HasValue ? Converter.DigitalValueToCelsius((Int32)DigitalValue) : (Nullable<Decimal>)null;
             }
             set
             {
