@@ -145,7 +145,7 @@ namespace Rennerex.Devices
             }
             else
             {
-                med = arr[Convert.ToInt16(Convert.ToDouble(total / 2) - 0.5)];
+                med = arr[total / 2];
             }
 
             return med;
@@ -303,6 +303,9 @@ namespace Rennerex.Devices
             }
 
             Array.Sort(arr);
+
+            if (NumofStoredPoints == 0)
+                return 0;
 
             popularValue = arr[0];
 
