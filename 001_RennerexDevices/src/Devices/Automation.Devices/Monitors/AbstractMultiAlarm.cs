@@ -633,8 +633,8 @@ namespace Rennerex.Devices
             new XAttribute("V", this.ProgrammerName)));
 
       XElement multiAlarms = new XElement("MultiAlarms",
-        new XAttribute("IdealLow", IdealRangeLow.ToString("###.0")),
-        new XAttribute("IdealHigh", IdealRangeHigh.ToString("###.0")),
+        new XAttribute("IdealLow", IdealRangeLow.ToString("###.0", xmlCulture)),
+        new XAttribute("IdealHigh", IdealRangeHigh.ToString("###.0", xmlCulture)),
         new XAttribute("IdealEnable", IdealTempRangeEnable.ToString()),
         new XAttribute("ActEnergy", MktActivationEnergy));
 
@@ -660,19 +660,21 @@ namespace Rennerex.Devices
           case 1: //HighTempLimitSingle
           case 2: //HighTempLimitCumulative
           case 10: //MktHighAlarmLimit
-            hiRange1 = alarm.HiSetpoint1.ToString("###.0");
+            hiRange1 = alarm.HiSetpoint1.ToString("###.0", xmlCulture);
             break;
 
           case 3: //LowTempLimitSingle
           case 4: //LowTempLimitCumulative
           case 11: //MktLowAlarmLimit
-            loRange1 = alarm.LoSetpoint1.ToString("###.0");
+            loRange1 = alarm.LoSetpoint1.ToString("###.0", xmlCulture);
             break;
 
+          case 5: //SingleTempRangeSingle
+          case 6: //SingleTempRangeCumulative
           case 7: //DualTempRangeSingle
           case 8: //DualTempRangeCumulative
-            hiRange1 = alarm.HiSetpoint1.ToString("###.0");
-            loRange1 = alarm.LoSetpoint1.ToString("###.0");
+            hiRange1 = alarm.HiSetpoint1.ToString("###.0", xmlCulture);
+            loRange1 = alarm.LoSetpoint1.ToString("###.0", xmlCulture);
             break;
 
           case 9: //TimeOnly
@@ -689,8 +691,8 @@ namespace Rennerex.Devices
               alarm.Type == AlarmType.DualTempRangeCumulative) //DualTempRangeCumulative
           {
             alarmRanges.Add(new XElement("AlarmRange", new XAttribute("RangeNumber", "2"),
-                new XAttribute("LowRange", alarm.LoSetpoint2.ToString("###.0")),
-                new XAttribute("HighRange", alarm.HiSetpoint2.ToString("###.0"))));
+                new XAttribute("LowRange", alarm.LoSetpoint2.ToString("###.0", xmlCulture)),
+                new XAttribute("HighRange", alarm.HiSetpoint2.ToString("###.0", xmlCulture))));
           }
           multiAlarm.Add(alarmRanges);
         }
@@ -927,7 +929,7 @@ namespace Rennerex.Devices
         bool logicEqual = (logicE == null || (string.IsNullOrEmpty(logicE.Value))) ? false :
           Convert.ToBoolean(logicE.Value, xmlCulture);
         bool isTriggered = Convert.ToBoolean(alarmXml.Attribute("Triggered").Value, xmlCulture);
-        XAttribute triggerTimeAttrib = alarmXml.Attribute("TimeTriggered");
+        XAttribute triggerTimeAttrib = alarmXml.Attribute("TriggerTime") ?? alarmXml.Attribute("TimeTriggered");
         DateTime triggerTime = Utilities.SecondsToDateTime(0);
         if (triggerTimeAttrib != null)
           if (!DateTime.TryParse(triggerTimeAttrib.Value, xmlCulture, DateTimeStyles.None, out triggerTime))
