@@ -153,6 +153,7 @@ namespace Rennerex.Devices
                                         .Elements("Alarm").ToList();
 
             List<AlarmID> alarmIds = GetSupportedAlarmIDs();
+            alarmIds.Reverse();
 
             int i = 0;
             alarms.ForEach(elem =>
@@ -168,7 +169,10 @@ namespace Rennerex.Devices
                     Single limit = Convert.ToSingle(elem.Attribute("Limit").Value, xmlCulture);
                     UInt32 threshold = Convert.ToUInt32(elem.Attribute("Threshold").Value, xmlCulture);
                     bool isEnabled = Convert.ToBoolean(elem.Attribute("Enabled").Value, xmlCulture);
-                    bool triggered = Convert.ToBoolean(elem.Attribute("Triggered").Value, xmlCulture);
+                    String triggeredValue = elem.Attribute("Triggered").Value;
+                    bool triggered;
+                    if (!Boolean.TryParse(triggeredValue, out triggered))
+                        triggered = triggeredValue.Trim().Length > 0;
 
 
                     Alarm alarm = new Alarm(isEnabled, false, newType,
