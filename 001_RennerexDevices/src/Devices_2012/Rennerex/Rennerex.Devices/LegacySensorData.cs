@@ -36,7 +36,7 @@ namespace Rennerex.Devices
 			Utilities.SetpointToBytes(value, ref hi, out lo, true);
 			UInt16 combined = (UInt16)((hi << 8) | (lo & 0xFF));
 			if (marked)
-				combined |= 0xF000;
+				combined |= 0x8000;
 			AddDatapoint(combined);
 		}
 
