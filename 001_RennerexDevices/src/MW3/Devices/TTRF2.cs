@@ -777,13 +777,14 @@ namespace Rennerex.Devices
             this.MeasurementInterval = Convert.ToUInt32(xdoc.Descendants("MeasurementInterval").ToArray()[0].Value, xmlCulture);
             this.StartUpDelay = Convert.ToUInt32(xdoc.Descendants("StartUpDelay").ToArray()[0].Value, xmlCulture);
             this.TripNumber = Convert.ToUInt32(xdoc.Descendants("TripNumber").ToArray()[0].Value, xmlCulture);
-            this.StartTime = DateTime.Parse(xdoc.Root.Element("StartTime").Value, xmlCulture);
+            DateTime startTime = DateTime.Parse(xdoc.Root.Element("StartTime").Value, xmlCulture);
+            this.StartTime = startTime;
             this.StopTime = xdoc.Root.ExtractValueOrDefault("StopTime", xmlCulture, Convert.ToDateTime);
             MinimumDepartureTime = Convert.ToUInt32(xdoc.Descendants("MinimumDepartureTime").ToArray()[0].Value, xmlCulture);
 
             // Temperature Data.  No Humidity or Light Data.
-            sensorData[0] = new LegacySensorData(StartTime, StartUpDelay, MeasurementInterval);
-            sensorData[0].PopulateFromXml(xdoc, xmlCulture, SensorIndex.Sensor1, StartTime, StartUpDelay, MeasurementInterval);
+            sensorData[0] = new LegacySensorData(startTime, StartUpDelay, MeasurementInterval);
+            sensorData[0].PopulateFromXml(xdoc, xmlCulture, SensorIndex.Sensor1, startTime, StartUpDelay, MeasurementInterval);
         }
 
         protected void ReadTempData()
