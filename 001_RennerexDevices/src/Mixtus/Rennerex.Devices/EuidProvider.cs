@@ -61,6 +61,11 @@ namespace Rennerex.Devices
               
                 // Read the first line from file 
                 string sNewEuid = aEuids.First();
+                // Ignore if the first entry is not a well-formed EUID
+                if (IsValidEuid(sNewEuid) == false)
+                {
+                    return AssignmentStatus.NoChange;
+                }
                 // Check EUID's category, ignore if EUID belongs to same category
                 if (IsSameCategory(sNewEuid, "0x"+sCurrentEuid))
                 {
