@@ -306,7 +306,7 @@ namespace Rennerex.Devices.Modular
             }
             byte item = internalData[entry.Location];
             item = (byte)(item & ~mask);
-            value = (byte)(value & mask);
+            value = (byte)((mask == 0xF0 ? value << 4 : value) & mask);
             item = (byte)(item | value);
             internalData[entry.Location] = item;
         }
@@ -346,14 +346,6 @@ namespace Rennerex.Devices.Modular
             MemoryMap map = new MemoryMap();
 
             map.internalData = new byte[internalData.Length];
-            if (!dataBlank)
-            {
-                Buffer.BlockCopy(internalData, 0, map.internalData, 0, internalData.Length);
-            }
-            else
-            {
-                map.LoadDefaults(true);
-            }
 
             foreach (var item in itemEntries)
             {
@@ -363,6 +355,15 @@ namespace Rennerex.Devices.Modular
             foreach (var item in mapPages)
             {
                 map.mapPages.Add(item);
+            }
+
+            if (!dataBlank)
+            {
+                Buffer.BlockCopy(internalData, 0, map.internalData, 0, internalData.Length);
+            }
+            else
+            {
+                map.LoadDefaults(true);
             }
 
             map.WritableArea = WritableArea;
@@ -503,11 +504,11 @@ namespace Rennerex.Devices.Modular
 
         private bool OnPage(MapEntry entry, int spaceStart, int spaceLength)
         {
-            if (entry.Location + entry.Size < spaceStart)
+            if (entry.Location + entry.Size <= spaceStart)
             {
                 return false;
             }
-            if (entry.Location > spaceStart + spaceLength)
+            if (entry.Location >= spaceStart + spaceLength)
             {
                 return false;
             }
