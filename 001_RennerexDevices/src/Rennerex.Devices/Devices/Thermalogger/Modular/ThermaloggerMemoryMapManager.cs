@@ -50,19 +50,17 @@ namespace Rennerex.Devices.Modular
         /// <returns>An initialized memory map.</returns>
         public MemoryMap GetCachedClone(string cacheKey, IMemoryMapDefinition mapDefinition)
         {
-            if (!cachedMemoryMaps.ContainsKey(cacheKey))
+            MemoryMap cached;
+            lock (cachedMemoryMaps)
             {
-                lock (cachedMemoryMaps)
+                if (!cachedMemoryMaps.TryGetValue(cacheKey, out cached))
                 {
-                    if (!cachedMemoryMaps.ContainsKey(cacheKey))
-                    {
-                        MemoryMap map = BuildMap(mapDefinition);
-                        cachedMemoryMaps[cacheKey] = map;
-                    }
+                    cached = BuildMap(mapDefinition);
+                    cachedMemoryMaps[cacheKey] = cached;
                 }
             }
 
-            return cachedMemoryMaps[cacheKey].GetClone(true);
+            return cached.GetClone(true);
         }
 
         /// <summary>
