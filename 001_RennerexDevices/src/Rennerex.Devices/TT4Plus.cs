@@ -276,7 +276,7 @@ namespace Rennerex.Devices
 
         public bool LoAlarm2Enable
         {
-            get { return (userConfigPages[1][25] & (0xC0)) != 0; }
+            get { return (userConfigPages[1][25] & 0x40) != 0; }
             set
             {
                 userConfigPages[1][25] &= 0x3F;
