@@ -360,7 +360,7 @@ namespace Rennerex.Devices
             {
                 XElement xmlData = xdoc.Root.Descendants("TestData").Single();
                 if (xmlData.Element("Sensor1") != null) { xmlData = xmlData.Element("Sensor1"); }
-                SetTesterName(SensorIndex.Sensor1, Utilities.ExtractValueOrDefault<String>(xmlData, "TesterName", xmlCulture, Convert.ToString));
+                SetTesterName(SensorIndex.Sensor1, Utilities.ExtractValueOrDefault<String>(xmlData, "TesterName", xmlCulture, Convert.ToString) ?? "");
 
                 DateTime testDate = Utilities.ExtractValueOrDefault<DateTime>(xmlData, "TestDateTime", xmlCulture, Convert.ToDateTime);
                 if (testDate == default(DateTime))
