@@ -173,7 +173,7 @@ namespace Rennerex.Devices
             var d = (byte[])data;
             if(d.Length >= 271)
             {
-                d.CopyTo(rennerexConfigPage, 0);
+                Array.Copy(d, 0, rennerexConfigPage, 0, rennerexConfigPage.Length);
             }
         }
         internal override void DownloadAll(object data)
