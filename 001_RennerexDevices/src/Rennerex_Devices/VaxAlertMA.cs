@@ -360,7 +360,7 @@ namespace Rennerex.Devices
 								new XAttribute("EventType", Convert.ToInt16(alarmEvent.Value.AlarmType)),
 								new XAttribute("EventElapsedTime", string.Format("{0}D:{1}H:{2}M", alarmEvent.Value.ElapsedTime / 86400, alarmEvent.Value.ElapsedTime % 86400 / 3600, alarmEvent.Value.ElapsedTime % 3600 / 60)),
 								new XAttribute("EventTemperature", alarmEvent.Value.TrippedTemperature),
-								new XAttribute("EventRTCTime", alarmEvent.Value.EventTime));
+								new XAttribute("EventRTCTime", alarmEvent.Value.EventTime.ToString("yyyy-MM-dd-HH:mm:ss", CultureInfo.InvariantCulture)));
 				alarmEvents.Add(ae);
 			}
 
