@@ -399,7 +399,7 @@ namespace Rennerex.Devices
             if (guid != Guid.Empty)
             {
                 hDevInfo = SetupDiGetClassDevs(ref guid, 0, IntPtr.Zero, (DIGCF_PRESENT | DIGCF_DEVICEINTERFACE));
-                if (hDevInfo.ToInt32() != INVALID_HANDLE_VALUE)
+                if (hDevInfo.ToInt64() != INVALID_HANDLE_VALUE)
                 {
                     int iDevIdx = 0;
                     
@@ -421,14 +421,14 @@ namespace Rennerex.Devices
                         }
                         IntPtr pDiDetail = Marshal.AllocHGlobal(iBytesReq);
                         SP_DEVICE_INTERFACE_DETAIL_DATA diDetail = new SP_DEVICE_INTERFACE_DETAIL_DATA();
-                        diDetail.cbSize = Marshal.SizeOf(typeof(SP_DEVICE_INTERFACE_DETAIL_DATA));
+                        diDetail.cbSize = IntPtr.Size == 8 ? 8 : Marshal.SizeOf(typeof(SP_DEVICE_INTERFACE_DETAIL_DATA));
                         Marshal.StructureToPtr(diDetail, pDiDetail, false);
                         if (!SetupDiGetDeviceInterfaceDetail(hDevInfo, diData, pDiDetail, iBytesReq, ref iBytesReq, da))
                         {
                             Marshal.FreeHGlobal(pDiDetail);
                             break;
                         }
-                        IntPtr pDevicePathName = (IntPtr)((int)pDiDetail + Marshal.SizeOf(typeof(int)));
+                        IntPtr pDevicePathName = new IntPtr(pDiDetail.ToInt64() + Marshal.SizeOf(typeof(int)));
                         strDevicePath = Marshal.PtrToStringAuto(pDevicePathName);
                         Marshal.FreeHGlobal(pDiDetail);
                         iDiskNo = _GetDriveDeviceNo(strDevicePath);
