@@ -202,7 +202,7 @@ namespace Rennerex.Devices
 			else
 			{
 				Median = Convert.ToSingle(
-					localPoints[Convert.ToInt16(Convert.ToDouble(arraySize / 2) - 0.5)]
+					localPoints[arraySize / 2]
 					);
 			}
 
@@ -1172,7 +1172,7 @@ namespace Rennerex.Devices
 		/// <returns>Returns a double mean kinetic temp</returns>		
 		public double MeanKineticTemp(uint sPoint, uint ePoint)
 		{
-			double meanKineticTemp = MeanKineticTempKelvin(sPoint, ePoint);
+			double meanKineticTemp = MeanKineticTempKelvin(sPoint, ePoint) * 9.0 / 5.0 - kelvinConst;
 
 			return meanKineticTemp;
 		}
