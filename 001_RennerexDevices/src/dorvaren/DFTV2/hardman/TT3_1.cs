@@ -1249,7 +1249,7 @@ namespace Rennerex.Devices
 						case "StartTime":	monstarttime = Convert.ToDateTime(textReader.ReadString()); break;
 						case "StopTime":	monstoptime = Convert.ToDateTime(textReader.ReadString()); break;
 						case "UserInfo":
-							UnicodeEncoding encoding = new UnicodeEncoding();
+							ASCIIEncoding encoding = new ASCIIEncoding();
 							UserInfo = encoding.GetBytes(textReader.ReadString());
 							break;
 						case "UserInfoExtended":	UserInfoExtended = textReader.ReadString(); break;
@@ -1454,7 +1454,7 @@ namespace Rennerex.Devices
 						case "StartTime":	monstarttime = Convert.ToDateTime(textReader.ReadString()); break;
 						case "StopTime":	monstoptime = Convert.ToDateTime(textReader.ReadString()); break;
 						case "UserInfo":
-							UnicodeEncoding encoding = new UnicodeEncoding();
+							ASCIIEncoding encoding = new ASCIIEncoding();
 							UserInfo = encoding.GetBytes(textReader.ReadString());
 							break;
 						case "UserInfoExtended":	UserInfoExtended = textReader.ReadString(); break;
@@ -1542,8 +1542,9 @@ namespace Rennerex.Devices
 		public void WriteXmlfile(string filename)
 		{
 			StreamWriter fileout;
+			string xmltext = Xml;
 			fileout = new StreamWriter(filename, false);
-			fileout.Write(Xml);
+			fileout.Write(xmltext);
 			fileout.Close();
 		}
 
