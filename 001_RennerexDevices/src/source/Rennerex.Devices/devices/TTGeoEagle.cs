@@ -200,6 +200,7 @@ namespace Rennerex.Devices
 			configMemoryMap = Modular.MemoryMapManager.Instance.GetCachedClone(CONFIG_MEMORY_MAP_CACHE_KEY, CONFIG_MEMORY_MAP_DEFINITION);
 			sensorData.Add(new LegacySensorData(DateTime.MinValue, 0, 0));
 			sensorData.Add(new LegacySensorData(DateTime.MinValue, 0, 0));
+			sensorData.Add(new LegacySensorData(DateTime.MinValue, 0, 0));
 			Status = new Dictionary<string, object>();
 		}
 
@@ -1073,7 +1074,7 @@ namespace Rennerex.Devices
 
 		private static object UnEscapeXmlValue(string xmlValue)
 		{
-			return xmlValue;
+			return xmlValue.Replace("&lt;", "<").Replace("&gt;", ">").Replace("&quot;", "\"").Replace("&apos;", "'").Replace("&amp;", "&");
 		}
 		private static string ConvertAndEscapeXmlValue(object value)
 		{
