@@ -275,6 +275,7 @@ namespace Rennerex.Interfaces
 
                     QueryCompletionState = QueryState.Processing;
                     inboundQueryData.Clear();
+                    inboundText.Clear();
                     queryDataEvent.Reset();
                     serialPort.DiscardInBuffer();
                 }
