@@ -115,6 +115,7 @@ namespace Rennerex.Devices
 
                     tcpClient = new TcpClient();
                     tcpClient.Connect(tcp_hostname, tcp_port);
+                    sock = tcpClient.Client;
                     isConnected = true;
 
                     data_receiver_running = true;
@@ -125,6 +126,7 @@ namespace Rennerex.Devices
 
                 }
 
+                stop_consumer();
                 start_consumer();
             }
             catch (Exception)
@@ -165,7 +167,8 @@ namespace Rennerex.Devices
 
                 if (tcpClient != null)
                 {
-                    tcpClient.GetStream().Close();
+                    if (tcpClient.Connected)
+                        tcpClient.GetStream().Close();
                     tcpClient.Close();
                 }
 
