@@ -559,11 +559,17 @@ namespace Rennerex.Interfaces
 
             CmdWorkingResetEvent.Reset();
           
+            CmdWorkingResult = null;
             bfp.sendSerial((byte)Command.SetTagConfig, data);
             if (!CmdWorkingResetEvent.WaitOne(1000))
             {
                 this.CommunicationStatus = CommunicationStatus.MonitorNotResponding;
                  ErrorDescription = "Error writing monitor configuration";
+            }
+            else if (CmdWorkingResult is String)
+            {
+                this.CommunicationStatus = CommunicationStatus.MonitorNotResponding;
+                ErrorDescription = "Error writing monitor configuration";
             }
            
         }
@@ -575,7 +581,7 @@ namespace Rennerex.Interfaces
             byte[] MoID = hexMonitorID;
             bfp.sendSerial((byte)Command.TTMiniClearDataPointer, MoID);
 
-            return CmdWorkingResetEvent.WaitOne(5000);
+            return CmdWorkingResetEvent.WaitOne(5000) && !(CmdWorkingResult is String);
         }
 
         public Boolean RestartDevice()
@@ -601,9 +607,10 @@ namespace Rennerex.Interfaces
             byte[] data = new byte[] { MoID[0], MoID[1], MoID[2], MoID[3], MoID[4], Comm,
                                        dateTime[0], dateTime[1], dateTime[2], dateTime[3], dateTime[4], dateTime[5], dateTime[6] };
 
+            CmdWorkingResult = null;
             bfp.sendSerial((byte)Command.TTMiniStart, data);
 
-            return CmdWorkingResetEvent.WaitOne(5000);
+            return CmdWorkingResetEvent.WaitOne(5000) && !(CmdWorkingResult is String);
         }
 
         public Boolean DownloadGLN(string MonitorID)
@@ -627,6 +634,13 @@ namespace Rennerex.Interfaces
 
         public override void Start()
         {
+            if (bfp == null)
+            {
+                CommunicationStatus = CommunicationStatus.TTRF2CommunicatorInitFailed;
+                ErrorDescription = "TTRF2 Buffer Packet error";
+                OnSerialCommunicatorFinished(new EventArgs());
+                return;
+            }
 
 
             this.CommunicationStatus = CommunicationStatus.ExecutionSuccessful;
@@ -638,9 +652,9 @@ namespace Rennerex.Interfaces
 
 
                 
-                bfp.Connect();
                 try
                 {
+                    bfp.Connect();
 
                     
                     Boolean ret = false;
@@ -728,7 +742,13 @@ namespace Rennerex.Interfaces
                                 RF2MaximumDataLength mdl = (RF2MaximumDataLength)formatter.Deserialize(ms);
                                
 
-                                SetMaxDataLength(MonitorID, mdl.MaxDataLength);
+                                if (!SetMaxDataLength(MonitorID, mdl.MaxDataLength))
+                                {
+                                    this.CommunicationStatus = CommunicationStatus.MonitorNotResponding;
+                                    ErrorDescription = "Error writing MaxDataLength";
+                                    ret = false;
+                                    continue;
+                                }
                                 break;
                             case Command.TTMiniClearDataPointer:
                                 if (!StopTagRf())
@@ -772,6 +792,10 @@ namespace Rennerex.Interfaces
                 catch (InterfaceException ex)
                 {
                     ErrorDescription = ex.Message;
+                    if (this.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
+                    {
+                        this.CommunicationStatus = CommunicationStatus.UnknownException;
+                    }
                     if (this.CommunicationStatus == CommunicationStatus.MonitorUnknownCommand)
                     {
                         try
@@ -874,9 +898,10 @@ namespace Rennerex.Interfaces
             data[6] = (byte)(DataLength & 0xff);
 
             CmdWorkingResetEvent.Reset();
+            CmdWorkingResult = null;
             bfp.sendSerial((byte)Command.TTMiniStart, data);
 
-            return CmdWorkingResetEvent.WaitOne(1000);
+            return CmdWorkingResetEvent.WaitOne(1000) && !(CmdWorkingResult is String);
 
         }
        
