@@ -94,15 +94,24 @@ namespace Rennerex.Interfaces.PnP
             Assembly localAssm = Assembly.GetExecutingAssembly();
             interfaces.AddRange(DetectKnownPnPTypesFromAssembly(localAssm));
 
-            if (Directory.Exists("Plugins"))
+            string pluginDir = Path.Combine(Path.GetDirectoryName(localAssm.Location), "Plugins");
+
+            if (Directory.Exists(pluginDir))
             {
-                string[] files = Directory.GetFiles("Plugins", "*.dll", SearchOption.AllDirectories);
+                string[] files = Directory.GetFiles(pluginDir, "*.dll", SearchOption.AllDirectories);
 
                 foreach (string fileName in files)
                 {
-                    Assembly otherAssm = Assembly.LoadFrom(fileName);
+                    try
+                    {
+                        Assembly otherAssm = Assembly.LoadFrom(fileName);
 
-                    interfaces.AddRange(DetectKnownPnPTypesFromAssembly(otherAssm));
+                        interfaces.AddRange(DetectKnownPnPTypesFromAssembly(otherAssm));
+                    }
+                    catch (Exception err)
+                    {
+                        logger.Error("Error loading PnP types from plugin [" + fileName + "].", err);
+                    }
                 }
             }
 
