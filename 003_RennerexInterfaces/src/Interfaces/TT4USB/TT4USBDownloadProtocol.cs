@@ -38,7 +38,7 @@ namespace Rennerex.Interfaces.Modular.TT4USB
                 tripIndex += tt4usb.TripNumber + "_0_*.ttx";
             }
             var di = new DirectoryInfo(drive);
-            var ttxs = di.GetFiles("*.ttx");
+            var ttxs = di.GetFiles(tripIndex.Substring((drive + "\\").Length));
             if (ttxs.Length > 0)
             {
                 TT.TtxTtvParser.Read(ttxs[0].FullName, tt4usb);
