@@ -183,7 +183,7 @@ namespace Rennerex.Interfaces.Modular.TTGeoHawk
                     IList arr = (IList)property.GetValue(target, null);
                     if (arr.GetType().GetGenericArguments().FirstOrDefault() != null)
                     {
-                        object converted = ProtobufConfigurationInterpreter<Devices.TTGeoHawk>.ConvertToTargetType(value, property.PropertyType);
+                        object converted = ProtobufConfigurationInterpreter<Devices.TTGeoHawk>.ConvertToTargetType(value, arr.GetType().GetGenericArguments().First());
                         arr[index] = converted;
                     }
                     else
