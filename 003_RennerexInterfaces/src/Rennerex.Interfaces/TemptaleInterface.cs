@@ -1008,6 +1008,8 @@ namespace Rennerex.Interfaces
                 rfCommunicator = new RF2SerialCommunicator(ID);
                 if (rfCommunicator.CommunicationStatus != CommunicationStatus.ExecutionSuccessful)
                 {
+                    rfCommunicator.Dispose();
+                    this.serialCommunicator = new SerialCommunicator(this.ID, this.InterfaceType);
                     return Status.TTRF2CommunicatorInitFailed;
                 }
                 this.serialCommunicator = rfCommunicator;
@@ -1036,6 +1038,7 @@ namespace Rennerex.Interfaces
                 status = Status.OperationNotSupported;
             }
 
+            this.serialCommunicator.Dispose();
             SerialCommunicator serialCommunicator = new SerialCommunicator(this.ID, this.InterfaceType);
             this.serialCommunicator = serialCommunicator;
             return status;
@@ -1599,6 +1602,8 @@ namespace Rennerex.Interfaces
                     RF2SerialCommunicator rfCommunicator = new RF2SerialCommunicator(ID);
                     if (rfCommunicator.CommunicationStatus != CommunicationStatus.ExecutionSuccessful)
                     {
+                        rfCommunicator.Dispose();
+                        this.serialCommunicator = new SerialCommunicator(this.ID, this.InterfaceType);
                         return Status.TTRF2CommunicatorInitFailed;
                     }
                     this.serialCommunicator = rfCommunicator;
@@ -1611,6 +1616,7 @@ namespace Rennerex.Interfaces
                         status = Status.Success;
                     }
                     
+                    rfCommunicator.Dispose();
                     this.serialCommunicator = new SerialCommunicator(this.ID, this.InterfaceType);
                     return status;
                 }
@@ -1687,6 +1693,7 @@ namespace Rennerex.Interfaces
                     // First, try to read the status through the scratch area
                     ArrayList commandList = new ArrayList();
                     commandList.Add(Tuple.Create<Command, byte[]>(Command.StatusToScratch, new byte[] { 0x00 }));
+                    commandList.Add(Tuple.Create<Command, byte[]>(Command.ReadScratch, new byte[] { 0x00 }));
                     status = ExecuteSerialCommands(commandList, null).Item1; // Execute the commands
                     if (status == Status.Success && serialCommunicator.Result.Count >= 2)
                     {
@@ -1720,6 +1727,7 @@ namespace Rennerex.Interfaces
                             Status extendedDownloadResult = ExecuteSerialCommands(commandList, null).Item1;
                             if(extendedDownloadResult != Status.Success)
                             {
+                                this.serialCommunicator.Dispose();
                                 this.serialCommunicator = new SerialCommunicator(this.ID, this.InterfaceType);
                                 device = null;
                             }
@@ -1984,6 +1992,8 @@ namespace Rennerex.Interfaces
                     RF2SerialCommunicator rfCommunicator = new RF2SerialCommunicator(this.ID);
                     if (rfCommunicator.CommunicationStatus != CommunicationStatus.ExecutionSuccessful)
                     {
+                        rfCommunicator.Dispose();
+                        this.serialCommunicator = new SerialCommunicator(this.ID, this.InterfaceType);
                         return Status.TTRF2CommunicatorInitFailed;
                     }
                     this.serialCommunicator = rfCommunicator;
@@ -1992,9 +2002,10 @@ namespace Rennerex.Interfaces
                     if (rfCommunicator.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
                     {
                         (device as TTRF2).DownloadAll(rfCommunicator.Result);
-                        this.serialCommunicator = new SerialCommunicator(this.ID, this.InterfaceType);
-                        return Status.Success;
+                        status = Status.Success;
                     }
+                    rfCommunicator.Dispose();
+                    this.serialCommunicator = new SerialCommunicator(this.ID, this.InterfaceType);
                     return status;
                 }
                 else if (IsComObject)
