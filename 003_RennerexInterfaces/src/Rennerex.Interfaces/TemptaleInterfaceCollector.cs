@@ -437,6 +437,9 @@ namespace Rennerex.Interfaces
             {
                 lock (interfaceCollectionLocker)
                 {
+                    List<string> removedIds = activeInterfaces.Concat(inactiveInterfaces).Select(inf => inf.ID).ToList();
+                    activeInterfaces.ForEach(inf => inf.Dispose());
+                    DispatchInterfaceChange(new List<TemptaleInterface>(), removedIds);
                     connectedDevices.Clear();
                     activeInterfaces.Clear();
                     inactiveInterfaces.Clear();
@@ -480,7 +483,7 @@ namespace Rennerex.Interfaces
             lock (interfaceCollectionLocker)
             {
                 if (bincludeDrives)
-                    return new ReadOnlyCollection<TemptaleInterface>(activeInterfaces);
+                    return new ReadOnlyCollection<TemptaleInterface>(activeInterfaces.ToList());
                 else
                     return new ReadOnlyCollection<TemptaleInterface>(
                         activeInterfaces.Where(x => !x.IsDriveObject).ToList());
@@ -495,7 +498,7 @@ namespace Rennerex.Interfaces
         {
             lock (interfaceCollectionLocker)
             {
-                return new ReadOnlyCollection<TemptaleInterface>(inactiveInterfaces);
+                return new ReadOnlyCollection<TemptaleInterface>(inactiveInterfaces.ToList());
             }
         }
 
