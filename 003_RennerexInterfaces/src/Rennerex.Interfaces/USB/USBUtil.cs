@@ -340,6 +340,7 @@ namespace Rennerex.Interfaces.USB
 
                             using (ManagementObjectSearcher partitionSearcher = new ManagementObjectSearcher(partitionQuery))
                             {
+                                nPartition = 0;
                                 foreach (var partition in partitionSearcher.Get().Cast<ManagementBaseObject>())
                                 {
                                     int expectedDrives = ((expectedDrivesPerParition.Length > nPartition)
@@ -354,6 +355,7 @@ namespace Rennerex.Interfaces.USB
                                         int nDriveCount = 0;
                                         while (nDriveCount < expectedDrives && watch.ElapsedMilliseconds < maxWaitTimeMilliseconds)
                                         {
+                                            nDriveCount = 0;
                                             foreach (ManagementBaseObject logical in logicalSearcher.Get())
                                             {
                                                 ++nDriveCount;
