@@ -28,6 +28,7 @@ namespace Rennerex.Interfaces
         {
             string sPrefix = GetType().Name + ".Execute() <" + serialPort.PortName + "> ";
             this.CommunicationStatus = CommunicationStatus.NoCommunication;
+            hasPingedForProtocol = false;
             Protocol = 0;
             PingForProtocolInternal(sPrefix);
             if (Protocol != 0)
