@@ -625,13 +625,13 @@ namespace Rennerex.Shared.Base.Statistics
             Array.Sort(dDataPts);
             if (numOfPoints % 2 == 0)
             {
-                tempvalue1 = dDataPts[(Convert.ToInt16(numOfPoints / 2)) - 1];
-                tempvalue2 = dDataPts[Convert.ToInt16(numOfPoints / 2)];
+                tempvalue1 = dDataPts[(Convert.ToInt32(numOfPoints / 2)) - 1];
+                tempvalue2 = dDataPts[Convert.ToInt32(numOfPoints / 2)];
                 median = (tempvalue1 + tempvalue2) / 2;
             }
             else
             {
-                median = dDataPts[Convert.ToInt16(Convert.ToDouble(numOfPoints) / 2 - 0.5)];
+                median = dDataPts[Convert.ToInt32(Convert.ToDouble(numOfPoints) / 2 - 0.5)];
             }
             return median;
         }
@@ -1194,13 +1194,13 @@ namespace Rennerex.Shared.Base.Statistics
                 Array.Sort(tempStats);
                 if (stats % 2 == 0)
                 {
-                    double tempvalue1 = tempStats[(Convert.ToInt16(stats / 2)) - 1];
-                    double tempvalue2 = tempStats[Convert.ToInt16(stats / 2)];
+                    double tempvalue1 = tempStats[(Convert.ToInt32(stats / 2)) - 1];
+                    double tempvalue2 = tempStats[Convert.ToInt32(stats / 2)];
                     median = (tempvalue1 + tempvalue2) / 2.0;
                 }
                 else
                 {
-                    median = tempStats[Convert.ToInt16(Convert.ToDouble(stats) / 2 - 0.5)];
+                    median = tempStats[Convert.ToInt32(Convert.ToDouble(stats) / 2 - 0.5)];
                 }
                 m_median = median;
 
@@ -1279,13 +1279,13 @@ namespace Rennerex.Shared.Base.Statistics
                 Array.Sort(tempStats);
                 if (stats % 2 == 0)
                 {
-                    double tempvalue1 = tempStats[(Convert.ToInt16(stats / 2)) - 1];
-                    double tempvalue2 = tempStats[Convert.ToInt16(stats / 2)];
+                    double tempvalue1 = tempStats[(Convert.ToInt32(stats / 2)) - 1];
+                    double tempvalue2 = tempStats[Convert.ToInt32(stats / 2)];
                     median = (tempvalue1 + tempvalue2) / 2.0;
                 }
                 else
                 {
-                    median = tempStats[Convert.ToInt16(Convert.ToDouble(stats) / 2 - 0.5)];
+                    median = tempStats[Convert.ToInt32(Convert.ToDouble(stats) / 2 - 0.5)];
                 }
                 m_median = median;
             }
