@@ -188,6 +188,7 @@ namespace Rennerex.Shared.Base.Statistics
         private void RefreshLowAlarm()
         {
             m_iPointExceedLimit = 0;
+            m_iNumberOfContinuousEvents = 0;
 
             double dFarenheitLimit = (double)m_Alarm.AlarmRanges[0].LowRange;
             int iSecondIndex = 0;
@@ -265,6 +266,7 @@ namespace Rennerex.Shared.Base.Statistics
         private void RefreshHighAlarm()
         {
             m_iPointExceedLimit = 0;
+            m_iNumberOfContinuousEvents = 0;
 
             bool bTriggered = false;
             double dFarenheitLimit = (double)m_Alarm.AlarmRanges[0].HighRange;
@@ -378,6 +380,7 @@ namespace Rennerex.Shared.Base.Statistics
         {
             m_CalcAlarmRange = new CalcAlarmRange(m_Alarm, m_bCelcius);
             m_iPointExceedLimit = 0;
+            m_iNumberOfContinuousEvents = 0;
 
             bool bTriggered = false;
             for (int i = 0; i < m_DataPointList.Count; i++)
