@@ -175,6 +175,7 @@ namespace Rennerex.TrayApp
             catch (Exception ex)
             {
                 LogFile.Error($"Exception in ConnectToSignalR : {ex.Message}");
+                throw;
             }
         }
 
