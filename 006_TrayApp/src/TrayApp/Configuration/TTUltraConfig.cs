@@ -196,6 +196,7 @@ namespace Rennerex.TrayApp.Configuration
             catch (System.Exception ex)
             {
                 LOGGER.Error(string.Format("  Exception in PopulateShipmentDetails; {0}", ex.StackTrace));
+                throw new TrayAppException("Exception during TryConfigureMonitor.", ex);
             }
 
         }
