@@ -97,7 +97,7 @@ namespace Rennerex.TrayApp.Configuration
                     return;
                 }
                 var ultra = TTDevice as TTUltra;
-                if(ultra.TwoAlarmMode && !config.IsTwoAlarmMode)
+                if(ultra != null && ultra.TwoAlarmMode && !config.IsTwoAlarmMode)
                 {
                     ultra.TwoAlarmMode = config.IsTwoAlarmMode;
                 }
