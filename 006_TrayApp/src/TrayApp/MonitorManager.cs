@@ -211,6 +211,11 @@ namespace Rennerex.TrayApp
             }
 
             m_TempTaleInterface = interfaces.Where(x => x.ID.Equals(deviceId)).FirstOrDefault();
+            if (null == m_TempTaleInterface)
+            {
+                LOGGER.Info("  No Active Interfaces found for device : {0}", deviceId);
+                throw new DNIException("TRAYAPP_ERROR_100");
+            }
 
             LOGGER.Info("  Guessing the connected device : {0}", deviceId);
             System.Tuple<TemptaleInterface.Status, AbstractTemptale> status = m_TempTaleInterface.GuessConnectedDevice();
@@ -711,7 +716,7 @@ namespace Rennerex.TrayApp
                     status = m_TempTaleInterface.TryConfigure(config.lockConfig);
                 }
 
-                if (!config.IsLaunchManual)
+                if (!config.IsLaunchManual && status == TemptaleInterface.Status.Success)
                 {
                     LOGGER.Info("Writing Config Completed, Starting Device");
                     status = m_TempTaleInterface.StartDevice();
