@@ -43,7 +43,7 @@ namespace Rennerex.ViewMonitorData
         {
             StatsStruct returnObject = new StatsStruct();
 
-            double[] thisArray = vals;
+            double[] thisArray = (double[])vals.Clone();
             double allTotal = 0.0;
             double fllTotalSquared = 0.0;
             double standardDeviation=0.0;
