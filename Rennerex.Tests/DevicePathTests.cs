@@ -155,8 +155,37 @@ namespace Rennerex.Tests
             File.Delete(file);
 
             Assert.Equal(new[] { false, true, false, false, false, false }, back.PrimarySensorData.GetDataPoints().Select(p => p.IsMarked));
+            Assert.False(back.PrimarySensorData.GetDataPoints()[1].IsDisconnected);
             // 1-based: the run of 2 points that starts at point 4
             Assert.Equal(new[] { new System.Collections.Generic.KeyValuePair<uint, uint>(4, 2) }, back.DisconnectedPoints);
+        }
+
+        [Fact]
+        public void TheTtvWrittenUnderTheUsersCultureReadsBackItsStartAndTemperatureRangeAlarm()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var device = new TTUltra();
+                device.DownloadAll(new DeviceImages.MultiAlarm(device, 7001, 42, 600, 3, AbstractTemptale.State.STOPPED, 40f, 41f)
+                    .Alarm(0, 5, 46.4f, 35.6f, 1800).Bytes);
+                string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+                DNIDecryptor.EncryptFile(DataConverter.AbstractTemptaleToOldXml(device), file);
+
+                var read = TtxTtvParser.Read(file);
+                File.Delete(file);
+
+                Assert.True(read.Item2 == "", read.Item2);
+                var back = (TTUltra)read.Item1;
+                Assert.Equal(DeviceImages.Start, back.StartTime);
+                var alarm = back.GetAlarm(AbstractMultiAlarm.AlarmID.Alarm1).Value;
+                Assert.Equal(Tuple.Create(AbstractMultiAlarm.AlarmType.SingleTempRangeSingle, 46.4f, 35.6f), Tuple.Create(alarm.Type, alarm.HiSetpoint1, alarm.LoSetpoint1));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -57,6 +57,10 @@ namespace Rennerex.Tests
             Assert.Equal(2, alarm.NumberOfContinuousEvents);
             // (2 + 4 + 6) degrees over the limit, 10 minutes each
             Assert.Equal(120, alarm.DegreeMinuteExceedLimit.Value, 6);
+
+            // a second refresh counts the same events again, not on top
+            alarm.RefreshCalculations();
+            Assert.Equal(2, alarm.NumberOfContinuousEvents);
         }
 
         [Fact]
