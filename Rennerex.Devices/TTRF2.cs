@@ -420,17 +420,17 @@ namespace Rennerex.Devices
                 }
                 else if (this.HiAlarmType == TemptaleAlarmType.TimeAndTempSingle)
                 {
-                    // Convert to Seconds.
+                    // Convert to degree minutes, as the setter stores them.
                     digitalNumber = Convert.ToInt32(_monitorConfiguration.HighDegreeMinuteContinuousThreshold);
                     temperatureTime = Converter.DigitalValueToFahrenheitDegMinThd(digitalNumber, 2);
-                    seconds = (UInt32)Math.Round(Convert.ToDouble(temperatureTime * 60 / (_monitorConfiguration.SamplingRate * MEASUREMENT_INTERVAL_CONST) *10));
+                    seconds = (UInt32)Math.Round(Convert.ToDouble(temperatureTime));
                 }
                 else if (this.HiAlarmType == TemptaleAlarmType.TimeAndTempCumulative)
                 {
-                    // Convert to Seconds.
+                    // Convert to degree minutes, as the setter stores them.
                     digitalNumber = Convert.ToInt32(_monitorConfiguration.HighDegreeMinuteCumulativeThreshold);
                     temperatureTime = Converter.DigitalValueToFahrenheitDegMinThd(digitalNumber, 2);
-                    seconds = (UInt32)Math.Round(Convert.ToDouble(temperatureTime * 60 / (_monitorConfiguration.SamplingRate * MEASUREMENT_INTERVAL_CONST) * 10));
+                    seconds = (UInt32)Math.Round(Convert.ToDouble(temperatureTime));
                 }
                 else if (this.HiAlarmType == TemptaleAlarmType.TimeSingle)
                 {
@@ -588,17 +588,17 @@ namespace Rennerex.Devices
                 }
                 else if (this.LoAlarmType == TemptaleAlarmType.TimeAndTempSingle)
                 {
-                    // Convert to Seconds.
+                    // Convert to degree minutes, as the setter stores them.
                     digitalNumber = Convert.ToInt32(_monitorConfiguration.LowDegreeMinuteContinuousThreshold);
                     temperatureTime = Converter.DigitalValueToFahrenheitDegMinThd(digitalNumber, 2);
-                    seconds = (UInt32)Math.Round(Convert.ToDouble(temperatureTime * 60 / (_monitorConfiguration.SamplingRate * MEASUREMENT_INTERVAL_CONST) * 10));
+                    seconds = (UInt32)Math.Round(Convert.ToDouble(temperatureTime));
                 }
                 else if (this.LoAlarmType == TemptaleAlarmType.TimeAndTempCumulative)
                 {
-                    // Convert to Seconds.
+                    // Convert to degree minutes, as the setter stores them.
                     digitalNumber = Convert.ToInt32(_monitorConfiguration.LowDegreeMinuteCumulativeThreshold);
                     temperatureTime = Converter.DigitalValueToFahrenheitDegMinThd(digitalNumber, 2);
-                    seconds = (UInt32)Math.Round(Convert.ToDouble(temperatureTime * 60 / (_monitorConfiguration.SamplingRate * MEASUREMENT_INTERVAL_CONST) * 10));
+                    seconds = (UInt32)Math.Round(Convert.ToDouble(temperatureTime));
                 }
                 else if (this.LoAlarmType == TemptaleAlarmType.TimeSingle)
                 {

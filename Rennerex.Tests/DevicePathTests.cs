@@ -189,6 +189,18 @@ namespace Rennerex.Tests
         }
 
         [Fact]
+        public void TheXmlOfATTRF2KeepsItsDegreeMinuteAlarmThresholds()
+        {
+            var device = new TTRF2 { MeasurementInterval = 60, HiAlarmType = TemptaleAlarmType.TimeAndTempSingle, LoAlarmType = TemptaleAlarmType.TimeAndTempCumulative };
+            device.HiAlarmTimeThreshold = 100;
+            device.LoAlarmTimeThreshold = 250;
+
+            XDocument xml = XmlProcessor.GetXDocument(device).Item1;
+
+            Assert.Equal(new[] { "100", "250" }, new[] { "HighAlarmTimeThreshold", "LowAlarmTimeThreshold" }.Select(e => xml.Descendants(e).Single().Value));
+        }
+
+        [Fact]
         public void DownloadFileIsNamedByTripOrSerialThenSerialAndResetsWithTheDeviceClassesExtension()
         {
             AbstractTemptale device = DeviceImages.Downloaded("TT4MA", new[] { 40.0f });
