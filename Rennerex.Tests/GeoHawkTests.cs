@@ -31,6 +31,7 @@ namespace Rennerex.Tests
             inf = new TemptaleInterface(drive, "GeoHawk", RennerexInterfaceType.USB_TTGEOHAWK_DATA_DRIVE, false, pnp);
 
             profile = Path.Combine(drive, "geohawk-profile.xml");
+            // the first read rule's applies throws on the empty notes: the rules after it still read
             var highTemperature = new TriggerGroup { name = "TEMP_HIGH" };
             highTemperature.triggers.Add(new Trigger());
             File.WriteAllText(profile, $@"<Profile>
@@ -44,6 +45,7 @@ namespace Rennerex.Tests
     <TriggerGroupRule type=""Mode"" name=""TEMP_HIGH"" triggerIndex=""0"" property=""off_debounce_time"">Config.StartUpDelay</TriggerGroupRule>
   </Converter>
   <ReadConverter>
+    <Rule location=""TripNumber"" mode=""TRANSIT"" applies='Proto.TT_CONFIGURATION_NOTES.Substring(0, 1) == ""X""'>Proto.TT_TRIP_NUMBER</Rule>
     <Rule location=""TripNumber"" mode=""TRANSIT"">Proto.TT_TRIP_NUMBER</Rule>
     <Rule location=""MeasurementInterval"" mode=""TRANSIT"">Proto.INTERVAL_SENSOR_DATA_S</Rule>
     <TriggerGroupRule mode=""TRANSIT"" location=""StartUpDelay"" type=""Event"" name=""TEMP_*"" triggerIndex=""0"" property=""on_debounce_time"">Proto</TriggerGroupRule>

@@ -77,16 +77,16 @@ namespace Rennerex.Interfaces.Modular
         {
             foreach (Rule r in rules)
             {
-                if (configsAndNames.ContainsKey(r.Mode) && r.Applies(configsAndNames[r.Mode]))
+                try
                 {
-                    try
+                    if (configsAndNames.ContainsKey(r.Mode) && r.Applies(configsAndNames[r.Mode]))
                     {
                         r.ReadValue(deviceData, configsAndNames[r.Mode]); 
                     }
-                    catch (Exception e)
-                    {
-                        logger.Trace("ProtobufConfigurationInterpreter could not apply read rule [" + r.Location + "].", e);
-                    }
+                }
+                catch (Exception e)
+                {
+                    logger.Trace("ProtobufConfigurationInterpreter could not apply read rule [" + r.Location + "].", e);
                 }
             }
 
