@@ -999,7 +999,7 @@ namespace Rennerex.Interfaces
             Status status = Status.Success;
             Command command = isStart ? Command.SetTagRecord : Command.TTMiniClearDataPointer;
             ArrayList commandList = new ArrayList() { Tuple.Create<Command, byte[]>(command, new byte[] { 0x00 }) };
-            RF2SerialCommunicator rfCommunicator = null;
+            RF2SerialCommunicator rfCommunicator = this.serialCommunicator as RF2SerialCommunicator;
 
             // The current communicator cannot handle CRC16 check commands, so we are going to have to swap it out
             if (this.serialCommunicator is SerialCommunicator)
@@ -1017,7 +1017,7 @@ namespace Rennerex.Interfaces
             ExecuteSerialCommands(commandList, null); // Execute the commands
             if (rfCommunicator.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
             {
-                switch ((MonitorResponse)rfCommunicator.Result[0])
+                switch ((MonitorResponse)rfCommunicator.Result[rfCommunicator.Result.Count - 1])
                 {
                     case MonitorResponse.Sleeping:
                         status = Status.DeviceSleeping;
