@@ -643,6 +643,7 @@ namespace Rennerex.Interfaces
             }
 
 
+            this.Result = new List<Object>();
             this.CommunicationStatus = CommunicationStatus.ExecutionSuccessful;
             ErrorDescription = "";
             

@@ -1017,7 +1017,7 @@ namespace Rennerex.Interfaces
             ExecuteSerialCommands(commandList, null); // Execute the commands
             if (rfCommunicator.CommunicationStatus == CommunicationStatus.ExecutionSuccessful)
             {
-                switch ((MonitorResponse)rfCommunicator.Result[rfCommunicator.Result.Count - 1])
+                switch ((MonitorResponse)rfCommunicator.Result[0])
                 {
                     case MonitorResponse.Sleeping:
                         status = Status.DeviceSleeping;
